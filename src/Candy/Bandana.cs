@@ -1,0 +1,16 @@
+using PixelEngine;
+
+namespace Candy
+{
+    /// <summary>
+    /// Plain collectable bandana.
+    /// </summary>
+    public class Bandana : WardrobeItem
+    {
+        public Bandana() : base("RedBandana")
+        {
+            Name = "Red Bandana";
+            LookAtString = "It's Dad's old\nwestern-style bandana.";
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using PixelEngine;
+
+namespace Candy
+{
+    /// <summary>
+    /// Plain collectable magazine.
+    /// </summary>
+    public class FishingMag : WardrobeItem
+    {
+        public FishingMag() : base("FishingMag")
+        {
+            Name = "Fishing Monthly";
+            LookAtString = "At least it's not\n\"Fishing Weekly\".";
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using PixelEngine;
+
+namespace Candy
+{
+    /// <summary>
+    /// Plain collectable Santa hat.
+    /// </summary>
+    public class SantaHat : WardrobeItem
+    {
+        public SantaHat() : base("SantaHat")
+        {
+            Name = "Santa Hat";
+            LookAtString = "It's my old Santa Hat\nfrom last Christmas.";
+        }
+    }
+}

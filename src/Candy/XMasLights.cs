@@ -1,0 +1,17 @@
+using PixelEngine;
+
+namespace Candy
+{
+    /// <summary>
+    /// String of lights, named as plural.
+    /// </summary>
+    public class XMasLights : WardrobeItem
+    {
+        public XMasLights() : base("XMasLights")
+        {
+            Name = "X-Mas Lights";
+            IsNamePlural = true;
+            LookAtString = "I bet these could make\nsomething look futuristic.";
+        }
+    }
+}

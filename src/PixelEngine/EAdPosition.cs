@@ -1,0 +1,11 @@
+namespace PixelEngine
+{
+    /// <summary>
+    /// Where an ad banner is placed on screen.
+    /// </summary>
+    public enum EAdPosition
+    {
+        Top,
+        Bottom
+    }
+}

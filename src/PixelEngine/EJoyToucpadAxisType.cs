@@ -1,0 +1,11 @@
+namespace PixelEngine
+{
+    /// <summary>
+    /// Which axis a touchpad joystick reports.
+    /// </summary>
+    public enum EJoyToucpadAxisType
+    {
+        Horizontal,
+        Vertical
+    }
+}
