@@ -26,7 +26,7 @@ namespace Candy
 			get
 			{
 				int numVisits = 0;
-				PixSaveState.TryGetInt(saveName + "NumVisits", out numVisits);
+				PixSaveState.TryGetInt(saveName + "NumVisits", ref numVisits);
 				return numVisits;
 			}
 			set
@@ -45,10 +45,10 @@ namespace Candy
 			this.saveName = saveName;
 			ActionString = "Ring Doorbell";
 			string girlCostumeString = null;
-			if (PixSaveState.TryGetString(saveName + "UsedGirlCostumes", out girlCostumeString))
+			if (PixSaveState.TryGetString(saveName + "UsedGirlCostumes", ref girlCostumeString))
 				girlCostumes = girlCostumeString.Split('-').ToList();
 			string brotherCostumeString = null;
-			if (PixSaveState.TryGetString(saveName + "UsedBrotherCostumes", out brotherCostumeString))
+			if (PixSaveState.TryGetString(saveName + "UsedBrotherCostumes", ref brotherCostumeString))
 				brotherCostumes = brotherCostumeString.Split('-').ToList();
 		}
 

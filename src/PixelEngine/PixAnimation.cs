@@ -286,6 +286,22 @@ namespace PixelEngine
 
 
 		/// <summary>
+		/// Add a still animation sequence (speed 0, no loop) to this animation.
+		/// </summary>
+		public void AddSequence(string name, int[] frames)
+		{
+			AddSequence(name, frames, 0, false, null);
+		}
+
+		/// <summary>
+		/// Add an animation sequence that plays once and stays on its last frame.
+		/// </summary>
+		public void AddSequence(string name, int[] frames, float animationSpeed)
+		{
+			AddSequence(name, frames, animationSpeed, false, null);
+		}
+
+		/// <summary>
 		/// Add an animation sequence to this animation.
 		/// </summary>
 		/// <param name="name">The name of this sequence</param>
