@@ -50,6 +50,11 @@ namespace PixelEngine
             public int YOffset { get; set; }
 
             /// <summary>
+            /// Gets or sets how much loading enlarges the image; 0 means PixGame.PixelScale.
+            /// </summary>
+            public int Scale { get; set; }
+
+            /// <summary>
             /// Gets or sets the animation sequences that PixAnimation(string) adds.
             /// </summary>
             public List<PixAnimationSequence> Sequences { get; set; } = new List<PixAnimationSequence>();
@@ -60,11 +65,11 @@ namespace PixelEngine
             public List<PixAnimationCoordinateSet> CoordinateSets { get; set; } = new List<PixAnimationCoordinateSet>();
 
             /// <summary>
-            /// Loads the image from a folder, enlarged by PixGame.PixelScale.
+            /// Loads the image from a folder, enlarged by Scale.
             /// </summary>
             public PixImage Load(string imagePath)
             {
-                int scale = PixGame.PixelScale;
+                int scale = Scale > 0 ? Scale : PixGame.PixelScale;
                 PixImage image = PixImage.FromFile(Path.Combine(imagePath, File), scale);
                 image.SpriteWidth = SpriteWidth * scale;
                 image.SpriteHeight = SpriteHeight * scale;

@@ -54,6 +54,16 @@ namespace PixelEngine
         }
 
         /// <summary>
+        /// Adds an object to the scene; with onlyIfAbsent, an object already in the scene is not
+        /// added twice.
+        /// </summary>
+        public void AddObject(Pix2DLocatableObject obj, bool onlyIfAbsent)
+        {
+            if (!onlyIfAbsent || !objects.Contains(obj))
+                AddObject(obj);
+        }
+
+        /// <summary>
         /// Takes an object out of the scene.
         /// </summary>
         public void RemoveObject(Pix2DLocatableObject obj)

@@ -45,13 +45,17 @@ namespace PixelEngine
 
         /// <summary>
         /// Passes each of this frame's gestures to the elements under it, then the input to the
-        /// visible elements, so they see the presses of buttons tapped this frame.
+        /// visible elements, so they see the presses of buttons tapped this frame. A gesture an
+        /// element used is taken out of the list, so the game under the UI does not see it.
         /// </summary>
         public void HandleInput(PixInputManager inputManager)
         {
             foreach (PixGesture gesture in inputManager.Gestures.ToArray())
             {
-                HandleGesture(gesture);
+                if (HandleGesture(gesture))
+                {
+                    inputManager.Gestures.Remove(gesture);
+                }
             }
             Root.HandleInput(inputManager);
         }

@@ -1,0 +1,136 @@
+using System.Text;
+using PixelEngine;
+
+namespace AdventureLib
+{
+    /// <summary>
+    /// The actor the player controls. It walks with the Left and Right inputs or to where the
+    /// mouse clicks, Interact acts on the room object it touches, and Item picks up, uses or
+    /// drops the item in hand. What those inputs would do is shown as the action context.
+    /// </summary>
+    public class AdventurePlayer : MovingActor
+    {
+        private StringBuilder interactText = new StringBuilder();
+        private StringBuilder itemText = new StringBuilder();
+
+        /// <summary>
+        /// Gets or sets the item in hand.
+        /// </summary>
+        public InventoryItem Item { get; set; }
+
+        /// <summary>
+        /// Drops the item in hand where the player stands.
+        /// </summary>
+        public virtual void DropItem()
+        {
+            if (Item.Drop(this, true))
+            {
+                Item = null;
+            }
+        }
+
+        /// <summary>
+        /// A footstep, called by the walk animations on each frame.
+        /// </summary>
+        public void Step()
+        {
+            PlaySound("Step");
+        }
+
+        public override void Update(float secondsElapsed)
+        {
+            interactText.Clear();
+            itemText.Clear();
+            if (CanMove)
+            {
+                HandleInput();
+            }
+            else
+            {
+                AdventureGameState.Instance.SetActionContext(interactText, itemText);
+            }
+            base.Update(secondsElapsed);
+        }
+
+        private void HandleInput()
+        {
+            PixInputManager input = PixGame.InputManager;
+            WalkDirection = (input.IsDown("Right") ? 1 : 0) - (input.IsDown("Left") ? 1 : 0);
+            foreach (PixGesture gesture in input.Gestures)
+            {
+                if (gesture.GestureType == EGestureType.Tap)
+                {
+                    GoToX(gesture.Position.X + Scene.CameraX);
+                }
+            }
+
+            RoomObject touched = GetTouchedObject();
+            InventoryItem touchedItem = touched as InventoryItem;
+            if (touched != null && touched.ActionString != null)
+            {
+                interactText.Append(touched.ActionString);
+            }
+            if (Item == null)
+            {
+                if (touchedItem != null)
+                {
+                    itemText.Append("Pick Up ").Append(touchedItem.ShortName);
+                }
+            }
+            else if (touched != null && touched.CanItemInteract(Item))
+            {
+                itemText.Append(touched.GetItemInteractText(Item));
+            }
+            else
+            {
+                itemText.Append("Drop ").Append(Item.ShortName);
+            }
+            AdventureGameState.Instance.SetActionContext(interactText, itemText);
+
+            if (input.WasPressed("Interact") && interactText.Length > 0)
+            {
+                touched.Interact(this);
+            }
+            else if (input.WasPressed("Item") && itemText.Length > 0)
+            {
+                if (Item == null)
+                {
+                    Item = touchedItem.Pickup(this, true);
+                }
+                else if (touched != null && touched.CanItemInteract(Item))
+                {
+                    touched.ItemInteract(Item);
+                }
+                else
+                {
+                    DropItem();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The room object the player overlaps that has something to offer, the one with the
+        /// highest CollisionPriority when several do.
+        /// </summary>
+        private RoomObject GetTouchedObject()
+        {
+            RoomObject touched = null;
+            foreach (Pix2DLocatableObject obj in Scene.Objects)
+            {
+                RoomObject roomObject = obj as RoomObject;
+                if (roomObject == null || roomObject == this || !roomObject.Visible ||
+                    (touched != null && roomObject.CollisionPriority <= touched.CollisionPriority))
+                {
+                    continue;
+                }
+                bool offers = roomObject.ActionString != null ||
+                    (Item == null ? roomObject is InventoryItem : roomObject.CanItemInteract(Item));
+                if (offers && PixelCollision.CheckCollision(this, roomObject))
+                {
+                    touched = roomObject;
+                }
+            }
+            return touched;
+        }
+    }
+}

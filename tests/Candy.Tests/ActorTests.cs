@@ -1,0 +1,206 @@
+using System.Collections.Generic;
+using System.IO;
+using AdventureLib;
+using PixelEngine;
+using Xunit;
+
+namespace Candy.Tests
+{
+    public class ActorTests
+    {
+        /// <summary>
+        /// A game state that keeps every line said.
+        /// </summary>
+        private class ListeningState : AdventureGameState
+        {
+            public List<string> Said = new List<string>();
+
+            public override void TextWasSaid(Speaker speaker, string text)
+            {
+                Said.Add(text);
+            }
+        }
+
+        /// <summary>
+        /// A new game state, with the backdrop image rooms are made with registered once.
+        /// </summary>
+        private static ListeningState State()
+        {
+            PixGame game = GameFixture.Game;
+            if (game.GetAnimations("ActorBackdrop") == null)
+            {
+                string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+                Directory.CreateDirectory(folder);
+                using (FileStream png = File.Create(Path.Combine(folder, "ActorBackdrop.png")))
+                    PixImage.FromColorData(new[] { PixColor.White }, 1, 1).Texture.SaveAsPng(png, 1, 1);
+                ImageManifest manifest = new ImageManifest();
+                manifest.Images.Add(new ImageManifest.Image { Name = "ActorBackdrop", File = "ActorBackdrop.png" });
+                string oldPath = game.DefaultImagePath;
+                game.DefaultImagePath = folder;
+                game.LoadImageManifest(manifest);
+                game.DefaultImagePath = oldPath;
+                Directory.Delete(folder, true);
+            }
+            return new ListeningState();
+        }
+
+        private static T Place<T>(T actor, Room room, float x) where T : MovingActor
+        {
+            actor.Width = 8;
+            actor.Height = 16;
+            actor.Room = room;
+            actor.X = x;
+            actor.Y = room.FloorMid - actor.Height;
+            actor.RunSpeed = 1600;
+            return actor;
+        }
+
+        private static void Run(Pix2DLocatableObject obj, float seconds)
+        {
+            for (float t = 0; t < seconds; t += 1 / 60f)
+                obj.Update(1 / 60f);
+        }
+
+        [Fact]
+        public void WalkingStopsAtTheWalkLimitsAndPassesThroughAnExit()
+        {
+            AdventureGameState state = State();
+            Room left = new Room("Street", 0, 0, "ActorBackdrop");
+            Room right = new Room("Street", Room.RoomWidth, 0, "ActorBackdrop");
+            state.AddRoom("Left", left);
+            state.AddRoom("Right", right);
+            right.AddLeftExit();
+            left.EndMoveX = left.EndX - 10;
+            MovingActor actor = Place(new MovingActor(), left, 20);
+            int arrived = 0;
+
+            // With no exit the walk ends at the limit, and its callback still runs.
+            actor.GoToX(right.StartX + 40, () => arrived++);
+            Run(actor, 3);
+            Assert.Equal(left.EndMoveX, actor.X + actor.Width);
+            Assert.Same(left, actor.Room);
+            Assert.Equal(1, arrived);
+            Assert.Equal(0, actor.DX);
+
+            // A forced limit holds even where the room has an exit.
+            left.AddRightExit();
+            actor.ForceEndMoveX = left.StartX + 60;
+            actor.GoToX(right.StartX + 40, () => arrived++);
+            Run(actor, 3);
+            Assert.Equal(left.StartX + 60, actor.X + actor.Width);
+
+            actor.ClearForceStart();
+            actor.GoToX(right.StartX + 40, () => arrived++);
+            Run(actor, 3);
+            Assert.Same(right, actor.Room);
+            Assert.Equal(right.StartX + 40, actor.MidX);
+            Assert.Equal(3, arrived);
+        }
+
+        [Fact]
+        public void SayTextLastsItsDurationThenCallsBack()
+        {
+            ListeningState state = State();
+            Speaker speaker = new Speaker();
+            int called = 0;
+
+            speaker.SayText("Hello", 2, () => called++);
+            Assert.Equal(new[] { "Hello" }, state.Said);
+            speaker.Update(1.5f);
+            Assert.True(speaker.Speaking);
+            Assert.Equal(0, called);
+            speaker.Update(0.6f);
+            Assert.False(speaker.Speaking);
+            Assert.Equal(1, called);
+
+            // A line cut off by the next one drops its callback, unless it is always to be called.
+            speaker.SayText("Lost", 2, () => called++);
+            speaker.SayText("Next", 1);
+            speaker.Update(3);
+            Assert.Equal(1, called);
+            speaker.SayText("Kept", 2, true, () => called++);
+            speaker.SayText("Next", 1);
+            Assert.Equal(2, called);
+
+            // Without a duration a longer line lasts longer.
+            speaker.SayText("Hi");
+            speaker.Update(2);
+            Assert.False(speaker.Speaking);
+            speaker.SayText("Speaking of candy, we\nneed to get ourselves some!");
+            speaker.Update(2);
+            Assert.True(speaker.Speaking);
+        }
+
+        [Fact]
+        public void AStartedBehaviourRunsOverTheOneItCoversUntilItEnds()
+        {
+            State();
+            Room room = new Room("House", 0, 0, "ActorBackdrop");
+            AdventurePlayer player = Place(new AdventurePlayer(), room, 100);
+            BehavingActor actor = Place(new BehavingActor(), room, 10);
+            actor.AddBehavior("Wander", new WanderBehavior());
+            actor.AddBehavior("Follow", new FollowAndTalkBehavior());
+
+            WanderBehavior wander = (WanderBehavior)actor.GetBehavior("Wander");
+            wander.DoTimer = false;
+            wander.StartWander();
+            Assert.Same(wander, actor.CurrentBehavior);
+            FollowAndTalkBehavior follow = (FollowAndTalkBehavior)actor.GetBehavior("Follow");
+            follow.StartFollow(player);
+            Assert.Same(follow, actor.CurrentBehavior);
+            Run(actor, 3);
+            Assert.Equal(follow.FollowOffset, player.MidX - actor.MidX, 1);
+
+            // An unforced follow gives up after a while and the wander resumes.
+            Run(actor, 30);
+            Assert.Same(wander, actor.CurrentBehavior);
+
+            // Cleared, the actor stands idle; a paused behaviour does not move it.
+            actor.ClearBehaviors();
+            Assert.Null(actor.CurrentBehavior);
+            actor.X = 100;
+            follow.StartFollow(player, true);
+            actor.PauseBehavior = true;
+            player.X = 20;
+            Run(actor, 3);
+            Assert.Equal(100, actor.X);
+            actor.PauseBehavior = false;
+            Run(actor, 3);
+            Assert.Equal(follow.FollowOffset, actor.MidX - player.MidX, 1);
+        }
+
+        [Fact]
+        public void AScriptedSequenceWaitsForEachStepsTimeOrCheck()
+        {
+            PixScene2D scene = new PixScene2D();
+            List<string> started = new List<string>();
+            bool ready = false;
+            ScriptedSequence sequence = new ScriptedSequence()
+            {
+                RemoveFromSceneOnFinish = true,
+                Steps = new SequenceStep[]
+                {
+                    new SequenceStep { StartAction = () => started.Add("timed"), StepLengthSeconds = 2 },
+                    new SequenceStep { StartAction = () => started.Add("checked"), StepLengthSeconds = 1, FinishCheck = s => ready },
+                    new SequenceStep { StartAction = () => started.Add("last") }
+                }
+            };
+            scene.AddObject(sequence);
+            sequence.Start();
+            Assert.Equal(new[] { "timed" }, started);
+
+            scene.Update(1.5f);
+            Assert.Single(started);
+            scene.Update(0.6f);
+            Assert.Equal("checked", started[1]);
+            // The check, not the length, ends the step.
+            scene.Update(5);
+            Assert.Equal(2, started.Count);
+            ready = true;
+            scene.Update(0.1f);
+            Assert.Equal("last", started[2]);
+            scene.Update(0.1f);
+            Assert.DoesNotContain(sequence, scene.Objects);
+        }
+    }
+}
