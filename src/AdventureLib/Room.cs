@@ -259,7 +259,6 @@ namespace AdventureLib
             if (addToScene && started)
             {
                 scene.AddObject(roomObject);
-                roomObject.AddedToGame();
             }
         }
 
@@ -270,10 +269,6 @@ namespace AdventureLib
         {
             roomObjects.Remove(roomObject);
             scene.RemoveObject(roomObject);
-            if (started)
-            {
-                roomObject.RemovedFromGame();
-            }
         }
 
         /// <summary>
@@ -294,7 +289,6 @@ namespace AdventureLib
             foreach (RoomObject roomObject in roomObjects.ToArray())
             {
                 scene.AddObject(roomObject);
-                roomObject.AddedToGame();
             }
         }
 
@@ -308,7 +302,6 @@ namespace AdventureLib
             foreach (RoomObject roomObject in roomObjects.ToArray())
             {
                 scene.RemoveObject(roomObject);
-                roomObject.RemovedFromGame();
             }
         }
 

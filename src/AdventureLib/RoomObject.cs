@@ -62,6 +62,23 @@ namespace AdventureLib
         }
 
         /// <summary>
+        /// Joining the scene adds the object to the game.
+        /// </summary>
+        public override void SetScene(PixScene scene)
+        {
+            base.SetScene(scene);
+            AddedToGame();
+        }
+
+        /// <summary>
+        /// Leaving the scene removes the object from the game.
+        /// </summary>
+        public override void RemovedFromScene()
+        {
+            RemovedFromGame();
+        }
+
+        /// <summary>
         /// Called when the object enters the scene, each time its room starts.
         /// </summary>
         public virtual void AddedToGame()

@@ -39,6 +39,13 @@ namespace PixelEngine
         }
 
         /// <summary>
+        /// Called by the scene when the object is taken out of it.
+        /// </summary>
+        public virtual void RemovedFromScene()
+        {
+        }
+
+        /// <summary>
         /// Updates the object once a frame.
         /// </summary>
         public virtual void Update(float secondsElapsed)

@@ -68,7 +68,8 @@ namespace PixelEngine
         /// </summary>
         public void RemoveObject(Pix2DLocatableObject obj)
         {
-            objects.Remove(obj);
+            if (objects.Remove(obj))
+                obj.RemovedFromScene();
         }
 
         /// <summary>
@@ -76,7 +77,11 @@ namespace PixelEngine
         /// </summary>
         public void RemoveAllObjectsExcept(Pix2DLocatableObject keep)
         {
-            objects.RemoveAll(obj => obj != keep);
+            foreach (Pix2DLocatableObject obj in objects.ToArray())
+            {
+                if (obj != keep)
+                    RemoveObject(obj);
+            }
         }
 
         /// <summary>
