@@ -346,18 +346,21 @@ namespace AdventureLib
         }
 
         /// <summary>
-        /// Gets the room of a zone that holds the point x,y, or null.
+        /// Gets the room of a zone that holds the point x,y, or null; where rooms overlap, the one
+        /// whose bottom is nearest below the point.
         /// </summary>
         public Room GetContainingRoom(string zoneName, float x, float y)
         {
+            Room found = null;
             foreach (Room room in GetZone(zoneName).Rooms)
             {
-                if (x >= room.StartX && x < room.EndX && y >= room.StartY && y < room.EndY)
+                if (x >= room.StartX && x < room.EndX && y >= room.StartY && y < room.EndY
+                    && (found == null || room.EndY < found.EndY))
                 {
-                    return room;
+                    found = room;
                 }
             }
-            return null;
+            return found;
         }
 
         /// <summary>
