@@ -63,7 +63,7 @@ namespace AdventureLib
             set { base.ActionString = value; }
         }
 
-        public Door()
+        public Door() : base("Door")
         {
         }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using AdventureLib;
 using PixelEngine;
 using Xunit;
@@ -22,25 +21,11 @@ namespace Candy.Tests
         }
 
         /// <summary>
-        /// A new game state, with the backdrop image rooms are made with registered once.
+        /// A new game state on the shared game.
         /// </summary>
         private static ListeningState State()
         {
-            PixGame game = GameFixture.Game;
-            if (game.GetAnimations("ActorBackdrop") == null)
-            {
-                string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-                Directory.CreateDirectory(folder);
-                using (FileStream png = File.Create(Path.Combine(folder, "ActorBackdrop.png")))
-                    PixImage.FromColorData(new[] { PixColor.White }, 1, 1).Texture.SaveAsPng(png, 1, 1);
-                ImageManifest manifest = new ImageManifest();
-                manifest.Images.Add(new ImageManifest.Image { Name = "ActorBackdrop", File = "ActorBackdrop.png" });
-                string oldPath = game.DefaultImagePath;
-                game.DefaultImagePath = folder;
-                game.LoadImageManifest(manifest);
-                game.DefaultImagePath = oldPath;
-                Directory.Delete(folder, true);
-            }
+            _ = GameFixture.Game;
             return new ListeningState();
         }
 
@@ -51,7 +36,7 @@ namespace Candy.Tests
             actor.Room = room;
             actor.X = x;
             actor.Y = room.FloorMid - actor.Height;
-            actor.RunSpeed = 1600;
+            actor.RunSpeed = 1600 * PixGame.PixelScale;
             return actor;
         }
 
@@ -65,10 +50,13 @@ namespace Candy.Tests
         public void WalkingStopsAtTheWalkLimitsAndPassesThroughAnExit()
         {
             AdventureGameState state = State();
-            Room left = new Room("Street", 0, 0, "ActorBackdrop");
-            Room right = new Room("Street", Room.RoomWidth, 0, "ActorBackdrop");
+            Room left = new Room("Street", 0, 0, "FrontStreetLeft");
+            Room right = new Room("Street", Room.RoomWidth, 0, "FrontStreetRight");
             state.AddRoom("Left", left);
             state.AddRoom("Right", right);
+            Assert.Same(right, left.GetRoomToRight());
+            Assert.True(left.HasObjectRight(left.FloorMid));
+            Assert.False(right.HasObjectRight(right.FloorMid));
             right.AddLeftExit();
             left.EndMoveX = left.EndX - 10;
             MovingActor actor = Place(new MovingActor(), left, 20);
@@ -135,8 +123,8 @@ namespace Candy.Tests
         public void AStartedBehaviourRunsOverTheOneItCoversUntilItEnds()
         {
             State();
-            Room room = new Room("House", 0, 0, "ActorBackdrop");
-            AdventurePlayer player = Place(new AdventurePlayer(), room, 100);
+            Room room = new Room("House", 0, 0, "Bedroom");
+            AdventurePlayer player = Place(new AdventurePlayer(), room, 100 * PixGame.PixelScale);
             BehavingActor actor = Place(new BehavingActor(), room, 10);
             actor.AddBehavior("Wander", new WanderBehavior());
             actor.AddBehavior("Follow", new FollowAndTalkBehavior());
@@ -158,12 +146,12 @@ namespace Candy.Tests
             // Cleared, the actor stands idle; a paused behaviour does not move it.
             actor.ClearBehaviors();
             Assert.Null(actor.CurrentBehavior);
-            actor.X = 100;
+            actor.X = 100 * PixGame.PixelScale;
             follow.StartFollow(player, true);
             actor.PauseBehavior = true;
             player.X = 20;
             Run(actor, 3);
-            Assert.Equal(100, actor.X);
+            Assert.Equal(100 * PixGame.PixelScale, actor.X);
             actor.PauseBehavior = false;
             Run(actor, 3);
             Assert.Equal(follow.FollowOffset, actor.MidX - player.MidX, 1);

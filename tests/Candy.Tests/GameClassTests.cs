@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Xml.Serialization;
 using AdventureLib;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -12,132 +11,21 @@ namespace Candy.Tests
 {
     public class GameClassTests : IDisposable
     {
-        private static string imageFolder;
-
         /// <summary>
-        /// Registers a placeholder sheet of five 2x2 frames under a name.
-        /// </summary>
-        private static void AddImage(string name)
-        {
-            PixGame game = GameFixture.Game;
-            if (imageFolder == null)
-            {
-                imageFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-                Directory.CreateDirectory(imageFolder);
-                PixColor[] pixels = new PixColor[10 * 2];
-                for (int i = 0; i < pixels.Length; i++)
-                {
-                    pixels[i] = PixColor.White;
-                }
-                using (FileStream png = File.Create(Path.Combine(imageFolder, "Sheet.png")))
-                {
-                    PixImage.FromColorData(pixels, 10, 2).Texture.SaveAsPng(png, 10, 2);
-                }
-            }
-            string xml = "<ImageManifest><Images><Image><Name>" + System.Security.SecurityElement.Escape(name) +
-                "</Name><File>Sheet.png</File><SpriteWidth>2</SpriteWidth><SpriteHeight>2</SpriteHeight></Image></Images></ImageManifest>";
-            string oldPath = game.DefaultImagePath;
-            game.DefaultImagePath = imageFolder;
-            game.LoadImageManifest((ImageManifest)new XmlSerializer(typeof(ImageManifest)).Deserialize(new StringReader(xml)));
-            game.DefaultImagePath = oldPath;
-        }
-
-        /// <summary>
-        /// Registers a silent sound under a name.
-        /// </summary>
-        private static void AddSound(string name)
-        {
-            PixGame game = GameFixture.Game;
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            using (BinaryWriter wav = new BinaryWriter(File.Create(Path.Combine(folder, name + ".wav"))))
-            {
-                wav.Write("RIFF".ToCharArray());
-                wav.Write(36 + 16);
-                wav.Write("WAVEfmt ".ToCharArray());
-                wav.Write(16);
-                wav.Write((short)1);
-                wav.Write((short)1);
-                wav.Write(8000);
-                wav.Write(16000);
-                wav.Write((short)2);
-                wav.Write((short)16);
-                wav.Write("data".ToCharArray());
-                wav.Write(16);
-                wav.Write(new byte[16]);
-            }
-            string oldPath = game.DefaultSoundPath;
-            game.DefaultSoundPath = folder;
-            game.AddSound(name);
-            game.DefaultSoundPath = oldPath;
-        }
-
-        /// <summary>
-        /// Runs an action again after each image or sound it asks for that is not there yet,
-        /// giving that name a placeholder.
-        /// </summary>
-        private static void WithPlaceholders(Action action)
-        {
-            string last = null;
-            while (true)
-            {
-                try
-                {
-                    action();
-                    return;
-                }
-                catch (KeyNotFoundException e)
-                {
-                    string message = e.Message;
-                    int start = message.IndexOf('\'') + 1;
-                    string name = message.Substring(start, message.LastIndexOf('\'') - start);
-                    if (name == last)
-                    {
-                        throw;
-                    }
-                    last = name;
-                    AddImage(name);
-                    AddSound(name);
-                }
-            }
-        }
-
-        /// <summary>
-        /// A started game on a fresh save, past the intro, with every image it, the costumes and
-        /// the wardrobe items ask for given a placeholder.
+        /// A started game on a fresh save, past the intro.
         /// </summary>
         private static InGame StartGame()
         {
             Assert.NotNull(GameFixture.Game);
             PixSaveState.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Save.xml");
-            foreach (string name in newImages)
-            {
-                AddImage(name);
-            }
-            InGame game = null;
-            WithPlaceholders(() =>
-            {
-                game = new InGame() { PlayedIntro = true };
-                game.Start();
-            });
-            WithPlaceholders(() =>
-            {
-                List<string> worldItems;
-                foreach (Func<WardrobeItem> make in WardrobeItems(out worldItems).Values)
-                {
-                    make().DoExtraPickupStuff(game.Player);
-                }
-                foreach (Costume costume in Costume.Costumes)
-                {
-                    PixGame.Instance.GetImage(costume.ImageName);
-                }
-            });
+            InGame game = new InGame() { PlayedIntro = true };
+            game.Start();
             return game;
         }
 
         /// <summary>
-        /// Leaves the shared UI and input as the other tests expect them: no popups, no state UI and
-        /// nothing held.
+        /// Leaves the shared UI, input and sound as the other tests expect them: no popups, no state
+        /// UI, nothing held and the finished sounds back in the pool, as the host's frame does.
         /// </summary>
         public void Dispose()
         {
@@ -149,13 +37,8 @@ namespace Candy.Tests
             PixInputManager inputManager = PixGame.InputManager;
             inputManager.Update(new KeyboardState(), new MouseState(), GamePadState.Default);
             inputManager.Update(new KeyboardState(), new MouseState(), GamePadState.Default);
+            FrameworkDispatcher.Update();
         }
-
-        private static readonly string[] newImages =
-        {
-            "NeighborMan", "NeighborLady", "Crow", "MrPickles", "StrayCat", "GirlEatingCandy", "BrotherEatingCandy",
-            "KidGhost", "KidSkeleton", "KidPumpkin", "KidPrincess", "KidMonster", "RCSpider", "RCBat", "PeabodyVampire"
-        };
 
         /// <summary>
         /// Every wardrobe item by name: the ones lying in the rooms (and the pistol a kid drops),

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using PixelEngine;
 using Xunit;
 
@@ -7,14 +8,16 @@ using Xunit;
 namespace Candy.Tests
 {
     /// <summary>
-    /// The one game of the test process (MonoGame allows one Game per process), created and
-    /// loaded by running its first frame when a test first asks for it.
+    /// The one game of the test process (MonoGame allows one Game per process): the real game
+    /// with its content and a save file of its own, loaded by running its first frame when a test
+    /// first asks for it.
     /// </summary>
     public static class GameFixture
     {
         private static readonly Lazy<PixGame> game = new Lazy<PixGame>(() =>
         {
-            PixGame created = new TestGame();
+            PixSaveState.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            PixGame created = new CandyGame(1280, 720);
             created.RunOneFrame();
             return created;
         });
@@ -23,18 +26,5 @@ namespace Candy.Tests
         /// Gets the shared game, loaded and with a graphics device.
         /// </summary>
         public static PixGame Game => game.Value;
-
-        private class TestGame : PixGame2D
-        {
-            public TestGame() : base(320, 200)
-            {
-            }
-
-            public override void LoadContent()
-            {
-                base.LoadContent();
-                SingleWhitePixelImage = PixImage.FromColorData(new[] { PixColor.White }, 1, 1);
-            }
-        }
     }
 }

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Xml.Serialization;
 using AdventureLib;
 using Microsoft.Xna.Framework.Input;
 using PixelEngine;
@@ -15,29 +13,11 @@ namespace Candy.Tests
         }
 
         /// <summary>
-        /// A started adventure state on the shared game, with Enter bound to the popup and menu
-        /// inputs and a room image registered.
+        /// A started adventure state on the shared game.
         /// </summary>
         private static TestState StartState()
         {
-            PixGame game = GameFixture.Game;
-            PixInputManager input = PixGame.InputManager;
-            input.AddMapping("ContinueOrBack", new[] { Keys.Enter }, new Buttons[0]);
-            input.AddMapping("Continue", new[] { Keys.Enter }, new Buttons[0]);
-            input.AddMapping("Pause", new[] { Keys.Escape }, new Buttons[0]);
-            if (game.GetAnimations("StateBox") == null)
-            {
-                string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-                Directory.CreateDirectory(folder);
-                using (FileStream png = File.Create(Path.Combine(folder, "StateBox.png")))
-                    PixImage.FromColorData(new PixColor[16], 4, 4).Texture.SaveAsPng(png, 4, 4);
-                string xml = "<ImageManifest><Images><Image><Name>StateBox</Name><File>StateBox.png</File></Image></Images></ImageManifest>";
-                string oldPath = game.DefaultImagePath;
-                game.DefaultImagePath = folder;
-                game.LoadImageManifest((ImageManifest)new XmlSerializer(typeof(ImageManifest)).Deserialize(new StringReader(xml)));
-                game.DefaultImagePath = oldPath;
-                Directory.Delete(folder, true);
-            }
+            _ = GameFixture.Game;
             TestState state = new TestState();
             state.Start();
             return state;
@@ -86,7 +66,6 @@ namespace Candy.Tests
             TestState state = StartState();
             state.Stop();
             game.AddGameState("Adventure", state);
-            game.AddGameState("PauseMenu", new PauseMenuState(null, true, true) { HowToPlayIntroText = "Get candy!" });
             game.SetGameState("Adventure");
             var root = game.UserInterface.Root.Children;
             int uiCount = root.Count;
@@ -112,9 +91,9 @@ namespace Candy.Tests
         {
             TestState state = StartState();
             float width = Room.RoomWidth;
-            Room left = new Room("House", 0, 0, "StateBox");
-            Room right = new Room("House", width, 0, "StateBox");
-            Room street = new Room("Street", 0, 0, "StateBox");
+            Room left = new Room("House", 0, 0, "Hallway");
+            Room right = new Room("House", width, 0, "Kitchen");
+            Room street = new Room("Street", 0, 0, "FrontStreetLeft");
             state.AddRoom("Left", left);
             state.AddRoom("Right", right);
             state.AddRoom("Street", street);
@@ -125,7 +104,7 @@ namespace Candy.Tests
             Assert.Same(street, state.GetContainingRoom("Street", 5, floor));
             Assert.Null(state.GetContainingRoom("House", -1, floor));
             Assert.Null(state.GetContainingRoom("House", 5, Room.RoomHeight));
-            SimpleObject walker = new SimpleObject("StateBox");
+            SimpleObject walker = new SimpleObject("Chair");
             left.AddObject(walker, width - 1, left.FloorMid);
             Assert.Same(right, state.GetContainingRoom(walker));
 

@@ -11,20 +11,12 @@ namespace Candy.Tests
         private static readonly GamePadState NoPad = GamePadState.Default;
 
         /// <summary>
-        /// The shared game's input manager, with a font of 8x8 glyphs for text.
+        /// The shared game's input manager, with two test choices bound beside the game's own inputs.
         /// </summary>
         private static PixInputManager Input()
         {
-            PixGame game = GameFixture.Game;
-            if (game.DefaultFont == null)
-            {
-                game.DefaultFont = new PixFixedWidthFont(PixImage.FromColorData(new PixColor[208 * 16], 208, 16));
-            }
+            _ = GameFixture.Game;
             PixInputManager input = PixGame.InputManager;
-            input.AddMapping("MenuUp", new[] { Keys.Up }, new Buttons[0]);
-            input.AddMapping("MenuDown", new[] { Keys.Down }, new Buttons[0]);
-            input.AddMapping("Continue", new[] { Keys.Enter }, new Buttons[0]);
-            input.AddMapping("MenuBack", new[] { Keys.Escape }, new Buttons[0]);
             input.AddMapping("TestYes", new[] { Keys.Y }, new Buttons[0]);
             input.AddMapping("TestNo", new[] { Keys.N }, new Buttons[0]);
             input.Update(new KeyboardState(), new MouseState(), NoPad);
@@ -197,7 +189,7 @@ namespace Candy.Tests
                 Assert.Equal(new[] { "close" }, log);
 
                 log.Clear();
-                Click(input, Keys.Escape);
+                Click(input, Keys.Back);
                 Assert.Equal(new[] { "close" }, log);
             }
             finally
@@ -232,12 +224,13 @@ namespace Candy.Tests
         [Fact]
         public void ScrollingCreditsFinishOnceTheLastHasLeftTheTop()
         {
-            Input();
+            PixGame game = GameFixture.Game;
             PixScene2D scene = new PixScene2D();
             ScrollingCredits credits = new ScrollingCredits { Credits = new[] { "The End", null } };
             scene.AddObject(credits);
-            // Two entries of 8 pixels and 2 * PixelScale each, below a 200 pixel screen, at 6 * PixelScale a second.
-            float seconds = (200 + 16 + 4 * PixGame.PixelScale) / (6f * PixGame.PixelScale);
+            // Two entries, each a line of text and 2 * PixelScale, below the screen, at 6 * PixelScale a second.
+            float height = game.DefaultFont.MeasureString("The End", 1).Y + game.DefaultFont.MeasureString("", 1).Y + 4 * PixGame.PixelScale;
+            float seconds = (game.ScreenHeight + height) / (6f * PixGame.PixelScale);
 
             scene.Update(seconds - 0.1f);
             Assert.False(credits.Finished);

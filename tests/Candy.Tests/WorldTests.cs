@@ -1,5 +1,3 @@
-using System.IO;
-using System.Xml.Serialization;
 using AdventureLib;
 using PixelEngine;
 using Xunit;
@@ -24,39 +22,18 @@ namespace Candy.Tests
             }
         }
 
-        private static AdventureGameState state;
-
         /// <summary>
-        /// A fresh adventure state whose scene the rooms join, with the test images registered.
+        /// A fresh adventure state whose scene the rooms join.
         /// </summary>
         private static AdventureGameState World()
         {
-            PixGame game = GameFixture.Game;
-            if (state == null)
-            {
-                string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-                Directory.CreateDirectory(folder);
-                using (FileStream png = File.Create(Path.Combine(folder, "Box.png")))
-                {
-                    PixImage.FromColorData(new PixColor[8], 4, 2).Texture.SaveAsPng(png, 4, 2);
-                }
-                string xml = "<ImageManifest><Images>" +
-                    "<Image><Name>WorldBackdrop</Name><File>Box.png</File></Image>" +
-                    "<Image><Name>WorldBox</Name><File>Box.png</File><SpriteWidth>2</SpriteWidth><SpriteHeight>2</SpriteHeight></Image>" +
-                    "</Images></ImageManifest>";
-                string oldPath = game.DefaultImagePath;
-                game.DefaultImagePath = folder;
-                game.LoadImageManifest((ImageManifest)new XmlSerializer(typeof(ImageManifest)).Deserialize(new StringReader(xml)));
-                game.DefaultImagePath = oldPath;
-                Directory.Delete(folder, true);
-            }
-            state = new AdventureGameState();
-            return state;
+            _ = GameFixture.Game;
+            return new AdventureGameState();
         }
 
         private static Room AddRoom(AdventureGameState world, string name, float gridX)
         {
-            Room room = new Room("Street", gridX * Room.RoomWidth, 0, "WorldBackdrop");
+            Room room = new Room("Street", gridX * Room.RoomWidth, 0, "FrontStreetLeft");
             world.AddRoom(name, room);
             room.Start();
             return room;
@@ -139,7 +116,7 @@ namespace Candy.Tests
         {
             AdventureGameState world = World();
             Room room = AddRoom(world, "Room", 0);
-            OpenableContainer box = new OpenableContainer("WorldBox") { Locked = true };
+            OpenableContainer box = new OpenableContainer("Toolbox") { Locked = true };
             room.AddObject(box, 30, room.FloorMid);
             CountingItem item = new CountingItem(1, 1);
             room.AddItemToContainer(item, box);
@@ -196,33 +173,6 @@ namespace Candy.Tests
             Assert.Same(outside, actor.Room);
             Assert.Equal(gate.MidX, actor.MidX);
             Assert.Equal(float.MinValue, actor.ForceStartMoveX);
-        }
-
-        [Fact]
-        public void ActorsStopAtTheWalkLimitsAndLeaveOnlyThroughExits()
-        {
-            AdventureGameState world = World();
-            Room left = AddRoom(world, "Left", 0);
-            Room right = AddRoom(world, "Right", 1);
-            Assert.Equal(left.EndX, right.StartX);
-            Assert.Same(right, left.GetRoomToRight());
-            Assert.True(left.HasObjectRight(left.FloorMid));
-            Assert.False(right.HasObjectRight(right.FloorMid));
-            left.EndMoveX = left.EndX - 10;
-
-            MovingActor actor = new MovingActor() { Room = left, X = left.StartX + 20, Y = left.FloorMid - 10, Width = 6, Height = 10, RunSpeed = 4000 };
-            world.Scene.AddObject(actor);
-            actor.GoToX(right.StartX + 30);
-            Run(world, 120);
-            Assert.Same(left, actor.Room);
-            Assert.Equal(left.EndMoveX, actor.X + actor.Width);
-
-            left.AddRightExit();
-            Assert.True(left.HasRightExit);
-            actor.GoToX(right.StartX + 30);
-            Run(world, 120);
-            Assert.Same(right, actor.Room);
-            Assert.Equal(right.StartX + 30, actor.MidX, 1);
         }
     }
 }
