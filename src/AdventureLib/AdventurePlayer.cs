@@ -64,8 +64,8 @@ namespace AdventureLib
                 }
             }
 
-            RoomObject touched = GetTouchedObject();
-            InventoryItem touchedItem = touched as InventoryItem;
+            RoomObject touched = GetTouchedObject(false);
+            InventoryItem touchedItem = (InventoryItem)GetTouchedObject(true);
             if (touched != null && touched.ActionString != null)
             {
                 interactText.Append(touched.ActionString);
@@ -110,21 +110,25 @@ namespace AdventureLib
 
         /// <summary>
         /// The room object the player overlaps that has something to offer, the one with the
-        /// highest CollisionPriority when several do.
+        /// highest CollisionPriority when several do, and of those the last added, as it stands on
+        /// or before the others (a person on a box); with pickup, the item the empty hand would
+        /// take, so an item in an open container is reached past the container.
         /// </summary>
-        private RoomObject GetTouchedObject()
+        private RoomObject GetTouchedObject(bool pickup)
         {
             RoomObject touched = null;
             foreach (Pix2DLocatableObject obj in Scene.Objects)
             {
                 RoomObject roomObject = obj as RoomObject;
+                // Actors of another zone share the scene and its coordinates, but are out of reach.
                 if (roomObject == null || roomObject == this || !roomObject.Visible ||
-                    (touched != null && roomObject.CollisionPriority <= touched.CollisionPriority))
+                    (roomObject.Room != null && roomObject.Room.Zone != Room.Zone) ||
+                    (touched != null && roomObject.CollisionPriority < touched.CollisionPriority))
                 {
                     continue;
                 }
-                bool offers = roomObject.ActionString != null ||
-                    (Item == null ? roomObject is InventoryItem : roomObject.CanItemInteract(Item));
+                bool offers = pickup ? Item == null && roomObject is InventoryItem :
+                    roomObject.ActionString != null || (Item != null && roomObject.CanItemInteract(Item));
                 if (offers && PixelCollision.CheckCollision(this, roomObject))
                 {
                     touched = roomObject;

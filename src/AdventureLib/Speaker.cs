@@ -103,6 +103,11 @@ namespace AdventureLib
 
         public override void Draw()
         {
+            // Actors added straight to the scene stay in it while their zone is not the one shown.
+            if (Room != null && Room.Zone != AdventureGameState.Instance.CurrentRoom.Zone)
+            {
+                return;
+            }
             base.Draw();
             if (Speaking && Visible)
             {

@@ -13,7 +13,7 @@ namespace Candy
     public InsideWindow Window { get; private set; }
 
     public BedroomParents()
-      : base("HouseFront", 2, -1, "BedroomParents")
+      : base("HouseFront", 2 * Room.RoomWidth, -29 * PixGame.PixelScale, "BedroomParents")
     {
       Window = new InsideWindow();
       Window.X = StartX + (PixGame.PixelScale * 25);

@@ -24,6 +24,8 @@ namespace Candy
         public SideDoor()
         {
             Name = "Door";
+            // Furniture may stand against the wall the door is reached across; the door wins.
+            CollisionPriority = 0.6f;
             Animation = new PixAnimation("SideDoor");
             Animation.AddSequence("Closed", new int[] { 0 }, 0, false);
             Animation.AddSequence("Open", new int[] { 1 }, 0, false);

@@ -19,7 +19,7 @@ namespace PixelEngine
         /// The save file, by default in the user's local data folder under the game's name.
         /// </summary>
         public static string FilePath { get; set; } = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
             Assembly.GetEntryAssembly().GetName().Name, "SaveState.xml");
 
         /// <summary>
