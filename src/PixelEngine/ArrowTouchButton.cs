@@ -6,21 +6,18 @@ namespace PixelEngine
     /// </summary>
     public class ArrowTouchButton : UIElementWrapper
     {
-        /// <summary>
-        /// Gets the name of the input mapping the button presses.
-        /// </summary>
-        public string InputName { get; private set; }
+        private string inputName;
 
         public ArrowTouchButton(string inputName)
         {
-            InputName = inputName;
+            this.inputName = inputName;
         }
 
         public override bool HandleGesture(PixGesture gesture)
         {
             if (gesture.GestureType == EGestureType.Tap)
             {
-                PixGame.InputManager.Press(InputName);
+                PixGame.InputManager.Press(inputName);
                 return true;
             }
             return base.HandleGesture(gesture);

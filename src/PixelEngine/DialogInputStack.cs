@@ -55,7 +55,7 @@ namespace PixelEngine
                 {
                     if (input.CloseOnInput)
                     {
-                        CloseAction?.Invoke();
+                        CloseAction();
                     }
                     input.Action?.Invoke();
                     if (clearPressed)

@@ -28,7 +28,7 @@ namespace PixelEngine
             UILayout slot = ContentLayout;
             foreach (UIElement child in Children)
             {
-                child.GetSize(out slot.Width, out float childHeight);
+                child.GetSize(out slot.Width, out _);
                 child.SetLayout(slot, this);
                 slot.Offset.X += slot.Width;
             }

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 
 namespace PixelEngine
@@ -39,10 +40,10 @@ namespace PixelEngine
         {
             Rectangle area = Layout.ToRectangle();
             int cornerWidth = Image.Width / 2, cornerHeight = Image.Height / 2;
-            int[] sourceX = { 0, cornerWidth, Image.Width - cornerWidth, Image.Width };
-            int[] sourceY = { 0, cornerHeight, Image.Height - cornerHeight, Image.Height };
-            int[] destinationX = { area.Left, area.Left + cornerWidth, area.Right - cornerWidth, area.Right };
-            int[] destinationY = { area.Top, area.Top + cornerHeight, area.Bottom - cornerHeight, area.Bottom };
+            Span<int> sourceX = stackalloc[] { 0, cornerWidth, Image.Width - cornerWidth, Image.Width };
+            Span<int> sourceY = stackalloc[] { 0, cornerHeight, Image.Height - cornerHeight, Image.Height };
+            Span<int> destinationX = stackalloc[] { area.Left, area.Left + cornerWidth, area.Right - cornerWidth, area.Right };
+            Span<int> destinationY = stackalloc[] { area.Top, area.Top + cornerHeight, area.Bottom - cornerHeight, area.Bottom };
             float depth = UserInterface.NextDepth();
             for (int row = 0; row < 3; row++)
             {

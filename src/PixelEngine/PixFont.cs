@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 
 namespace PixelEngine
 {
@@ -103,19 +102,6 @@ namespace PixelEngine
         }
 
         /// <summary>
-        /// Draws text with its top left at x,y with a sprite batch that has been begun.
-        /// </summary>
-        public void DrawString(SpriteBatch spriteBatch, string text, float x, float y, float depth, PixColor color, float scale)
-        {
-            Color nativeColor = color.ToNativeColor();
-            Layout(text, x, y, scale, (src, dest) =>
-            {
-                src.Offset(fontImage.XOffset, fontImage.YOffset);
-                spriteBatch.Draw(fontImage.Texture, dest, src, nativeColor, 0, Vector2.Zero, SpriteEffects.None, depth);
-            });
-        }
-
-        /// <summary>
         /// Places each glyph, passing its source and destination rectangles to draw, and returns the
         /// size of the text. A character without a glyph takes the space glyph.
         /// </summary>
@@ -130,10 +116,6 @@ namespace PixelEngine
                 foreach (char c in lines[i])
                 {
                     PixFontGlyph glyph = (c < glyphs.Length ? glyphs[c] : null) ?? glyphs[' '];
-                    if (glyph == null)
-                    {
-                        continue;
-                    }
                     if (lineX > 0)
                     {
                         lineX += Spacing;

@@ -52,20 +52,12 @@ namespace PixelEngine
         {
             foreach (PixGesture gesture in inputManager.Gestures.ToArray())
             {
-                if (HandleGesture(gesture))
+                if (Root.HandleGesture(gesture))
                 {
                     inputManager.Gestures.Remove(gesture);
                 }
             }
             Root.HandleInput(inputManager);
-        }
-
-        /// <summary>
-        /// Passes a gesture to the elements under it, topmost first. Returns true when one used it.
-        /// </summary>
-        public bool HandleGesture(PixGesture gesture)
-        {
-            return Root.HandleGesture(gesture);
         }
 
         /// <summary>

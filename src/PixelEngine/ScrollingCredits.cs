@@ -54,7 +54,7 @@ namespace PixelEngine
             float height = 0;
             foreach (string credit in Credits)
             {
-                height += EntryHeight(credit);
+                height += EntrySize(credit).Y;
             }
             if (scrolled > PixGame.Instance.ScreenHeight + height)
             {
@@ -68,22 +68,21 @@ namespace PixelEngine
 
         public override void Draw()
         {
-            PixFont font = PixGame.Instance.DefaultFont;
             float y = PixGame.Instance.ScreenHeight - scrolled;
             foreach (string credit in Credits)
             {
-                Vector2 size = font.MeasureString(credit ?? "", 1);
-                font.DrawString(graphicsContext, credit ?? "", Scene.CameraX + (PixGame.Instance.ScreenWidth - size.X) / 2, Scene.CameraY + y, Depth, Color, 1);
-                y += EntryHeight(credit);
+                Vector2 size = EntrySize(credit);
+                PixGame.Instance.DefaultFont.DrawString(graphicsContext, credit ?? "", Scene.CameraX + (PixGame.Instance.ScreenWidth - size.X) / 2, Scene.CameraY + y, Depth, Color, 1);
+                y += size.Y;
             }
         }
 
         /// <summary>
-        /// The height of an entry and the gap after it.
+        /// The width of an entry, and its height with the gap after it.
         /// </summary>
-        private float EntryHeight(string credit)
+        private Vector2 EntrySize(string credit)
         {
-            return PixGame.Instance.DefaultFont.MeasureString(credit ?? "", 1).Y + PixGame.PixelScale * 2;
+            return PixGame.Instance.DefaultFont.MeasureString(credit ?? "", 1) + new Vector2(0, PixGame.PixelScale * 2);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace PixelEngine
             UILayout slot = ContentLayout;
             foreach (UIElement child in Children)
             {
-                child.GetSize(out float childWidth, out slot.Height);
+                child.GetSize(out _, out slot.Height);
                 child.SetLayout(slot, this);
                 slot.Offset.Y += slot.Height;
             }
