@@ -62,7 +62,8 @@ namespace AdventureLib
                     Door door = leg as Door;
                     if (door != null)
                     {
-                        Actor.GoToX(door.MidX, () => GoThrough(door));
+                        // A side door stands past the wall of the room on its left; stop at the wall.
+                        Actor.GoToX(System.Math.Min(door.MidX, Actor.EndMoveX - Actor.Width / 2), () => GoThrough(door));
                     }
                     else
                     {

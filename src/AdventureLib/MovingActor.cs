@@ -175,6 +175,7 @@ namespace AdventureLib
                 Animation.CurrentSequence.AnimationSpeed = Math.Abs(DX) * .02f;
             }
 
+            float startMidX = MidX;
             base.Update(secondsElapsed);
 
             bool blocked = false;
@@ -195,7 +196,7 @@ namespace AdventureLib
             {
                 DX = 0;
             }
-            if (targetX != null && (blocked || (targetX.Value - MidX) * direction <= 0))
+            if (targetX != null && (blocked || (targetX.Value - MidX) * (targetX.Value - startMidX) <= 0))
             {
                 if (!blocked)
                 {

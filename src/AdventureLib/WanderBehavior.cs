@@ -91,7 +91,7 @@ namespace AdventureLib
                 if (doors.Count > 0)
                 {
                     Door door = doors[PixGame.Random.Next(doors.Count)];
-                    Actor.GoToX(door.MidX, () => GoThrough(door));
+                    Actor.GoToX(System.Math.Min(door.MidX, Actor.EndMoveX - Actor.Width / 2), () => GoThrough(door));
                     return;
                 }
             }

@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using AdventureLib;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using PixelEngine;
 using Xunit;
 
@@ -44,6 +49,65 @@ namespace Candy.Tests
         {
             for (float t = 0; t < seconds; t += 1 / 60f)
                 obj.Update(1 / 60f);
+        }
+
+        /// <summary>
+        /// Runs a test on a started game on a fresh save, past the intro, with the player free to
+        /// move in a room; then leaves the shared UI, input and sound as the other tests expect.
+        /// </summary>
+        private static void InGameRoom(string roomName, Action<InGame, Room> test)
+        {
+            _ = GameFixture.Game;
+            PixSaveState.FilePath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Save.xml");
+            InGame game = new InGame() { PlayedIntro = true };
+            try
+            {
+                game.Start();
+                game.Player.Unfreeze();
+                Room room = game.GetRoom(roomName);
+                game.SetRoom(room);
+                game.Player.Room = room;
+                test(game, room);
+            }
+            finally
+            {
+                game.CloseAllPopups();
+                game.Stop();
+                PixGame.InputManager.Update(new KeyboardState(), new MouseState(), GamePadState.Default);
+                PixGame.InputManager.Update(new KeyboardState(), new MouseState(), GamePadState.Default);
+                FrameworkDispatcher.Update();
+            }
+        }
+
+        /// <summary>
+        /// Holds the keys down for one frame of the scene, then lets them go.
+        /// </summary>
+        private static void Press(InGame game, params Keys[] keys)
+        {
+            PixInputManager input = PixGame.InputManager;
+            input.Update(new KeyboardState(keys), new MouseState(), GamePadState.Default);
+            game.Scene.Update(1 / 30f);
+            input.Update(new KeyboardState(), new MouseState(), GamePadState.Default);
+        }
+
+        /// <summary>
+        /// The game's scene drawn on a target the size of an object, with the camera on the object.
+        /// </summary>
+        private static Color[] Render(InGame game, RoomObject shown)
+        {
+            GraphicsDevice device = GameFixture.Game.GraphicsDevice;
+            game.Scene.CameraX = shown.X;
+            game.Scene.CameraY = shown.Y;
+            using (RenderTarget2D target = new RenderTarget2D(device, (int)shown.Width, (int)shown.Height))
+            {
+                device.SetRenderTarget(target);
+                device.Clear(Color.Transparent);
+                game.Scene.Draw();
+                device.SetRenderTarget(null);
+                Color[] pixels = new Color[target.Width * target.Height];
+                target.GetData(pixels);
+                return pixels;
+            }
         }
 
         [Fact]
@@ -189,6 +253,60 @@ namespace Candy.Tests
             Assert.Equal("last", started[2]);
             scene.Update(0.1f);
             Assert.DoesNotContain(sequence, scene.Objects);
+        }
+
+        [Fact]
+        public void ItemReachesPastWhoStandsBeforeAnOpenContainerAndInteractGoesToTheLastAdded()
+        {
+            InGameRoom("Hallway", (game, hallway) =>
+            {
+                LinenCloset closet = null;
+                foreach (Pix2DLocatableObject obj in game.Scene.Objects)
+                    closet = obj as LinenCloset ?? closet;
+                InventoryItem sheet = closet.Item;
+                Player player = game.Player;
+                player.X = closet.X;
+                player.Y = hallway.FloorMid - player.Height;
+
+                // Interact opens the closet. Of equal priorities the one added last, the cat on
+                // the closet, takes Interact, while Item reaches the sheet past both.
+                Press(game, Keys.E);
+                Assert.True(closet.Open);
+                Snowball cat = new Snowball();
+                hallway.AddObject(cat, closet.X - hallway.StartX, hallway.FloorMid);
+                Press(game, Keys.E);
+                Assert.True(closet.Open);
+                Assert.Equal("Purrrr...", cat.TextBubble.Text);
+                Press(game, Keys.Q);
+                Assert.Same(sheet, player.Item);
+                Assert.Null(closet.Item);
+            });
+        }
+
+        [Fact]
+        public void AnActorOfAnotherZoneIsNeitherReachedNorDrawnWhereItsRoomOverlaps()
+        {
+            InGameRoom("LivingRoom", (game, livingRoom) =>
+            {
+                Player player = game.Player;
+                player.X = livingRoom.StartX + PixGame.PixelScale * 60;
+                player.Y = livingRoom.FloorMid - player.Height;
+                Brother brother = Brother.Instance;
+                Room porch = game.GetRoom("Porch");
+                Assert.Equal(livingRoom.StartX, porch.StartX);
+                brother.Room = porch;
+                brother.X = player.X;
+                brother.Y = porch.FloorMid - brother.Height;
+
+                // The brother stands in the porch behind the living room, at the same coordinates.
+                Press(game, Keys.E);
+                Assert.False(brother.Speaking);
+
+                brother.Visible = false;
+                Color[] without = Render(game, brother);
+                brother.Visible = true;
+                Assert.Equal(without, Render(game, brother));
+            });
         }
     }
 }
