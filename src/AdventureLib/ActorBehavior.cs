@@ -29,15 +29,19 @@ namespace AdventureLib
         }
 
         /// <summary>
-        /// Takes the actor through a door, opening it first when it is shut.
+        /// Walks the actor to a door and takes it through, opening the door first when it is shut.
         /// </summary>
         protected void GoThrough(Door door)
         {
-            Room from = Actor.Room;
-            if (door.Interact(Actor) && Actor.Room == from)
+            // A side door stands past the wall of the room on its left; stop at the wall.
+            Actor.GoToX(System.Math.Min(door.MidX, Actor.EndMoveX - Actor.Width / 2), () =>
             {
-                door.Interact(Actor);
-            }
+                Room from = Actor.Room;
+                if (door.Interact(Actor) && Actor.Room == from)
+                {
+                    door.Interact(Actor);
+                }
+            });
         }
 
         /// <summary>
@@ -62,8 +66,7 @@ namespace AdventureLib
                     Door door = leg as Door;
                     if (door != null)
                     {
-                        // A side door stands past the wall of the room on its left; stop at the wall.
-                        Actor.GoToX(System.Math.Min(door.MidX, Actor.EndMoveX - Actor.Width / 2), () => GoThrough(door));
+                        GoThrough(door);
                     }
                     else
                     {
@@ -73,14 +76,13 @@ namespace AdventureLib
                     return true;
                 }
                 List<KeyValuePair<Room, object>> next = new List<KeyValuePair<Room, object>>();
-                float y = room.FloorMid - 1;
                 if (room.HasLeftExit)
                 {
-                    next.Add(new KeyValuePair<Room, object>(AdventureGameState.Instance.GetContainingRoom(room.Zone, room.StartX - 1, y), -1));
+                    next.Add(new KeyValuePair<Room, object>(room.GetRoomToLeft(), -1));
                 }
                 if (room.HasRightExit)
                 {
-                    next.Add(new KeyValuePair<Room, object>(AdventureGameState.Instance.GetContainingRoom(room.Zone, room.EndX + 1, y), 1));
+                    next.Add(new KeyValuePair<Room, object>(room.GetRoomToRight(), 1));
                 }
                 if (useDoors)
                 {

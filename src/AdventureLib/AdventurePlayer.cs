@@ -54,15 +54,7 @@ namespace AdventureLib
 
         private void HandleInput()
         {
-            PixInputManager input = PixGame.InputManager;
-            WalkDirection = (input.IsDown("Right") ? 1 : 0) - (input.IsDown("Left") ? 1 : 0);
-            foreach (PixGesture gesture in input.Gestures)
-            {
-                if (gesture.GestureType == EGestureType.Tap)
-                {
-                    GoToX(gesture.Position.X + Scene.CameraX);
-                }
-            }
+            WalkByInput();
 
             RoomObject touched = GetTouchedObject(false);
             InventoryItem touchedItem = (InventoryItem)GetTouchedObject(true);
@@ -87,6 +79,7 @@ namespace AdventureLib
             }
             AdventureGameState.Instance.SetActionContext(interactText, itemText);
 
+            PixInputManager input = PixGame.InputManager;
             if (input.WasPressed("Interact") && interactText.Length > 0)
             {
                 touched.Interact(this);
@@ -110,9 +103,9 @@ namespace AdventureLib
 
         /// <summary>
         /// The room object the player overlaps that has something to offer, the one with the
-        /// highest CollisionPriority when several do, and of those the last added, as it stands on
-        /// or before the others (a person on a box); with pickup, the item the empty hand would
-        /// take, so an item in an open container is reached past the container.
+        /// highest CollisionPriority when several do, and of those the one drawn in front (a person
+        /// on a box), then the last added; with pickup, the item the empty hand would take, so an
+        /// item in an open container is reached past the container.
         /// </summary>
         private RoomObject GetTouchedObject(bool pickup)
         {
@@ -123,7 +116,8 @@ namespace AdventureLib
                 // Actors of another zone share the scene and its coordinates, but are out of reach.
                 if (roomObject == null || roomObject == this || !roomObject.Visible ||
                     (roomObject.Room != null && roomObject.Room.Zone != Room.Zone) ||
-                    (touched != null && roomObject.CollisionPriority < touched.CollisionPriority))
+                    (touched != null && (roomObject.CollisionPriority < touched.CollisionPriority ||
+                    roomObject.CollisionPriority == touched.CollisionPriority && roomObject.Depth > touched.Depth)))
                 {
                     continue;
                 }

@@ -9,17 +9,6 @@ namespace AdventureLib
     /// </summary>
     public class InventoryItem : RoomObject
     {
-        private string shortName;
-
-        /// <summary>
-        /// Gets or sets the name used in action texts; the Name unless set.
-        /// </summary>
-        public string ShortName
-        {
-            get { return shortName ?? Name; }
-            set { shortName = value; }
-        }
-
         /// <summary>
         /// Gets or sets whether the name is plural, such as "Scissors".
         /// </summary>
@@ -148,7 +137,7 @@ namespace AdventureLib
         /// <summary>
         /// Drops the item at x,y into a room; it falls to the room's middle floor line.
         /// </summary>
-        public bool Drop(float x, float y, Room room)
+        public void Drop(float x, float y, Room room)
         {
             X = x;
             Y = y;
@@ -156,7 +145,6 @@ namespace AdventureLib
             Gravity = FallGravity;
             room.AddObject(this);
             FloorLevel = room.FloorMid;
-            return true;
         }
 
         /// <summary>

@@ -142,6 +142,22 @@ namespace AdventureLib
             Animation.SetFrame((Animation.CurrentFrame + 1) % Animation.CurrentSequence.Frames.Length);
         }
 
+        /// <summary>
+        /// Walks by the Left and Right inputs, or to where the screen is tapped.
+        /// </summary>
+        protected void WalkByInput()
+        {
+            PixInputManager input = PixGame.InputManager;
+            WalkDirection = (input.IsDown("Right") ? 1 : 0) - (input.IsDown("Left") ? 1 : 0);
+            foreach (PixGesture gesture in input.Gestures)
+            {
+                if (gesture.GestureType == EGestureType.Tap)
+                {
+                    GoToX(gesture.Position.X + Scene.CameraX);
+                }
+            }
+        }
+
         public override void Update(float secondsElapsed)
         {
             if (WalkDirection != 0)
@@ -155,14 +171,14 @@ namespace AdventureLib
             // Exact for any frame time: the speed closes on Acceleration / drag exponentially.
             float topSpeed = Acceleration / drag;
             DX = topSpeed + (DX - topSpeed) * (float)Math.Exp(-drag * secondsElapsed);
-            if (direction == 0 && Math.Abs(DX) < PixGame.PixelScale)
+            if (direction == 0)
             {
-                if (DX != 0)
+                if (DX != 0 && Math.Abs(DX) < PixGame.PixelScale)
                 {
                     Halt();
                 }
             }
-            else if (direction != 0 && Animation != null)
+            else if (Animation != null)
             {
                 string walk = direction < 0 ? "WalkLeft" : "WalkRight";
                 if (Animation.CurrentSequence.Name != walk && Animation.HasSequence(walk))

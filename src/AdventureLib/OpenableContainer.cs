@@ -8,17 +8,6 @@ namespace AdventureLib
     /// </summary>
     public class OpenableContainer : ItemContainer
     {
-        private string shortName;
-
-        /// <summary>
-        /// Gets or sets the name used in action texts; the Name unless set.
-        /// </summary>
-        public string ShortName
-        {
-            get { return shortName ?? Name; }
-            set { shortName = value; }
-        }
-
         /// <summary>
         /// Gets or sets whether the container refuses to open.
         /// </summary>

@@ -9,6 +9,7 @@ namespace AdventureLib
     public class RoomObject : PixEntity
     {
         private string actionString;
+        private string shortName;
 
         /// <summary>
         /// Gets or sets the room the object is in.
@@ -19,6 +20,15 @@ namespace AdventureLib
         /// Gets or sets the name shown in action texts.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name used in action texts; the Name unless set.
+        /// </summary>
+        public string ShortName
+        {
+            get { return shortName ?? Name; }
+            set { shortName = value; }
+        }
 
         /// <summary>
         /// Gets or sets whether the object is tinted by its room's light.

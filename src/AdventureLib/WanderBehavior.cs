@@ -90,8 +90,7 @@ namespace AdventureLib
                 List<Door> doors = Actor.Room.Doors.FindAll(d => !(d is Window));
                 if (doors.Count > 0)
                 {
-                    Door door = doors[PixGame.Random.Next(doors.Count)];
-                    Actor.GoToX(System.Math.Min(door.MidX, Actor.EndMoveX - Actor.Width / 2), () => GoThrough(door));
+                    GoThrough(doors[PixGame.Random.Next(doors.Count)]);
                     return;
                 }
             }

@@ -55,15 +55,7 @@ namespace Candy
         {
             if (InGame.Instance.Player.ControllingCar)
             {
-                PixInputManager input = PixGame.InputManager;
-                WalkDirection = (input.IsDown("Right") ? 1 : 0) - (input.IsDown("Left") ? 1 : 0);
-                foreach (PixGesture gesture in input.Gestures)
-                {
-                    if (gesture.GestureType == EGestureType.Tap)
-                    {
-                        GoToX(gesture.Position.X + Scene.CameraX);
-                    }
-                }
+                WalkByInput();
                 // The motor whirs each time the car sets off.
                 if (WalkDirection != 0 && lastDirection == 0)
                 {
