@@ -83,12 +83,14 @@ namespace AdventureLib
         }
 
         /// <summary>
-        /// Makes a behaviour the running one; the one it covers resumes when it finishes.
+        /// Makes a behaviour the running one and stops the walk the covered one gave; the one it
+        /// covers resumes when it finishes.
         /// </summary>
         public void PushBehavior(ActorBehavior behavior)
         {
             behaviorStack.Remove(behavior);
             behaviorStack.Add(behavior);
+            Stop();
         }
 
         /// <summary>
@@ -103,6 +105,7 @@ namespace AdventureLib
         internal void RemoveBehavior(ActorBehavior behavior)
         {
             behaviorStack.Remove(behavior);
+            Stop();
         }
 
         public override void Update(float secondsElapsed)

@@ -222,6 +222,32 @@ namespace Candy.Tests
         }
 
         [Fact]
+        public void ABehaviourStartedOverAWalkToADoorStopsTheWalkSoTheDoorIsNotUsedFromAnotherZone()
+        {
+            InGameRoom("Hallway", (game, hallway) =>
+            {
+                Brother brother = Brother.Instance;
+                brother.Room = hallway;
+                brother.X = hallway.StartX + PixGame.PixelScale * 100;
+                brother.Y = hallway.FloorMid - brother.Height;
+                brother.CanOpenDoors = true;
+                Room brotherRoom = game.GetRoom("BedroomBrother");
+                Door door = hallway.Doors.Find(d => d.GetOtherRoom(hallway) == brotherRoom);
+                ((FindObjectBehavior)brother.GetBehavior("FindObject")).StartFindObject(door.OtherDoor, null, false, true);
+
+                // The player reaches the street and the street's start brings the brother along.
+                Room street = game.GetRoom("FrontStreetRight");
+                game.Player.Room = street;
+                game.Player.X = street.EndX - PixGame.PixelScale * 30;
+                game.SetRoom(street);
+                Assert.Same(street, brother.Room);
+                Run(brother, 5);
+                Assert.Same(street, brother.Room);
+                Assert.False(door.Open);
+            });
+        }
+
+        [Fact]
         public void AScriptedSequenceWaitsForEachStepsTimeOrCheck()
         {
             PixScene2D scene = new PixScene2D();
