@@ -373,7 +373,9 @@ namespace AdventureLib
 
         /// <summary>
         /// Joins two rooms by a pair of doors, each placed xOffset from its room's left edge with
-        /// its bottom yOffset below the back floor line, and each sounding its own sound.
+        /// its bottom yOffset below the back floor line, and each sounding its own sound. Who
+        /// comes out of a door stands as far below its bottom as the mid floor line lies below the
+        /// back one.
         /// </summary>
         public void AddDoor(Room room1, Door door1, float xOffset1, float yOffset1, Room room2, Door door2, float xOffset2, float yOffset2, string doorSound1, string doorSound2)
         {
@@ -381,6 +383,8 @@ namespace AdventureLib
             door2.OtherDoor = door1;
             door1.DoorSound = doorSound1;
             door2.DoorSound = doorSound2;
+            door1.DoorEntityYOffset = room1.FloorMid - room1.FloorBack;
+            door2.DoorEntityYOffset = room2.FloorMid - room2.FloorBack;
             room1.AddObject(door1, xOffset1, room1.FloorBack + yOffset1);
             room2.AddObject(door2, xOffset2, room2.FloorBack + yOffset2);
         }
@@ -397,11 +401,13 @@ namespace AdventureLib
         /// <summary>
         /// Puts one door between two side-by-side rooms: it stands xOffset into the right room from
         /// its left edge, with its bottom yOffset below the back floor line, belongs to the right
-        /// room, is among the doors of both and leads to itself.
+        /// room, is among the doors of both and leads to itself. Who comes out of it stands on the
+        /// mid floor line, as at AddDoor's doors.
         /// </summary>
         public void AddSideDoor(Door door, Room leftRoom, Room rightRoom, float xOffset = 0, float yOffset = 0)
         {
             door.OtherDoor = door;
+            door.DoorEntityYOffset = rightRoom.FloorMid - rightRoom.FloorBack;
             rightRoom.AddObject(door, xOffset, rightRoom.FloorBack + yOffset);
             leftRoom.Doors.Add(door);
         }

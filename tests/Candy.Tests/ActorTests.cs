@@ -248,6 +248,47 @@ namespace Candy.Tests
         }
 
         [Fact]
+        public void DoorsBringTheWalkerOutOnTheMidFloorSoTheOpenGarageLeadsToTheBackyard()
+        {
+            InGameRoom("LivingRoom", (game, livingRoom) =>
+            {
+                Player player = game.Player;
+                Room porch = game.GetRoom("Porch");
+                Garage garage = (Garage)game.GetRoom("Garage");
+                Door front = livingRoom.Doors.Find(d => d.OtherDoor?.Room == porch);
+                front.Open = true;
+                Assert.True(front.Interact(player));
+                Assert.Same(porch, player.Room);
+                Assert.Equal(porch.FloorMid, player.Y + player.Height);
+                Door side = porch.Doors.Find(d => d is SideDoor);
+                side.Open = true;
+                Assert.True(side.Interact(player));
+                Assert.Same(garage, player.Room);
+                Assert.Equal(garage.FloorMid, player.Y + player.Height);
+                game.SetRoom(garage);
+
+                // Shut, the garage door keeps the player in; opened by its switch, it lets him out.
+                PixInputManager input = PixGame.InputManager;
+                void Walk(Keys key)
+                {
+                    input.Update(new KeyboardState(key), new MouseState(), GamePadState.Default);
+                    for (int i = 0; i < 120; i++)
+                        game.Scene.Update(1 / 30f);
+                    input.Update(new KeyboardState(), new MouseState(), GamePadState.Default);
+                }
+                Walk(Keys.Left);
+                Assert.Same(garage, player.Room);
+                foreach (Pix2DLocatableObject obj in game.Scene.Objects)
+                    (obj as WallSwitch)?.Interact(player);
+                Walk(Keys.None);
+                Walk(Keys.Left);
+                Assert.Same(game.GetRoom("Backyard"), player.Room);
+                Walk(Keys.Right);
+                Assert.Same(garage, player.Room);
+            });
+        }
+
+        [Fact]
         public void AScriptedSequenceWaitsForEachStepsTimeOrCheck()
         {
             PixScene2D scene = new PixScene2D();
