@@ -351,6 +351,39 @@ namespace Candy.Tests
         }
 
         [Fact]
+        public void AnItemPutInTheOpenFridgeIsPickedUpAgainAndHiddenOnceItIsClosed()
+        {
+            InGameRoom("Garage", (game, garage) =>
+            {
+                Fridge fridge = null;
+                foreach (Pix2DLocatableObject obj in game.Scene.Objects)
+                    fridge = obj as Fridge ?? fridge;
+                Player player = game.Player;
+                player.X = fridge.X;
+                player.Y = garage.FloorMid - player.Height;
+                SerratedKnife knife = new SerratedKnife();
+                player.Item = knife;
+
+                Press(game, Keys.E);
+                Press(game, Keys.Q);
+                Assert.Same(knife, fridge.Item);
+                Assert.Null(player.Item);
+                Press(game, Keys.Q);
+                Assert.Same(knife, player.Item);
+                Assert.Null(fridge.Item);
+
+                // Past the knife the fridge takes Interact and closes over it.
+                Press(game, Keys.Q);
+                player.X += fridge.X + PixGame.PixelScale - player.BoundingBox.Right;
+                Press(game, Keys.E);
+                Assert.False(fridge.Open);
+                Assert.False(knife.Visible);
+                Press(game, Keys.Q);
+                Assert.Null(player.Item);
+            });
+        }
+
+        [Fact]
         public void AnActorOfAnotherZoneIsNeitherReachedNorDrawnWhereItsRoomOverlaps()
         {
             InGameRoom("LivingRoom", (game, livingRoom) =>
