@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using PixelEngine;
 
 namespace AdventureLib
@@ -116,9 +117,13 @@ namespace AdventureLib
             return found.Count > 0 ? found[PixGame.Random.Next(found.Count)] : null;
         }
 
+        /// <summary>
+        /// Takes the item walked to, unless the hand is full or it no longer lies in the actor's
+        /// room: taken from the room, it keeps its Room but leaves the scene.
+        /// </summary>
         private void PickUp(InventoryItem item)
         {
-            if (Actor.Item != null || item.Room != Actor.Room)
+            if (Actor.Item != null || item.Room != Actor.Room || !Actor.Scene.Objects.Contains(item))
             {
                 return;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using AdventureLib;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -285,6 +286,39 @@ namespace Candy.Tests
                 Assert.Same(game.GetRoom("Backyard"), player.Room);
                 Walk(Keys.Right);
                 Assert.Same(garage, player.Room);
+            });
+        }
+
+        [Fact]
+        public void TheWanderingBrotherDoesNotPickAnItemTakenFromTheRoomWhileHeWalksToIt()
+        {
+            InGameRoom("Hallway", (game, hallway) =>
+            {
+                Brother brother = Brother.Instance;
+                brother.Room = hallway;
+                brother.X = hallway.StartX + PixGame.PixelScale * 60;
+                brother.Y = hallway.FloorMid - brother.Height;
+                WanderBehavior wander = (WanderBehavior)brother.GetBehavior("Wander");
+                wander.DoTimer = false;
+                wander.MessWithStuff = false;
+                brother.CanOpenDoors = false;
+                wander.StartWander();
+                SerratedKnife knife = new SerratedKnife();
+                knife.Drop(hallway.StartX + PixGame.PixelScale * 20, hallway.FloorMid - knife.Height, hallway);
+
+                // Whenever he sets off, the player takes the knife, and puts it back once he stands.
+                for (int frame = 0; frame < 2400; frame++)
+                {
+                    brother.Update(1 / 20f);
+                    Assert.False(brother.Item == knife && game.Player.Item == knife);
+                    if (game.Scene.Objects.Contains(knife) && brother.DX != 0)
+                        game.Player.Item = knife.Pickup(game.Player, false);
+                    else if (game.Player.Item == knife && brother.DX == 0)
+                    {
+                        game.Player.Item = null;
+                        knife.Drop(hallway.StartX + PixGame.PixelScale * 20, hallway.FloorMid - knife.Height, hallway);
+                    }
+                }
             });
         }
 
