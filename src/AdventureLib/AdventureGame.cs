@@ -40,8 +40,6 @@ namespace AdventureLib
             PixInputManager input = PixGame.InputManager;
             input.AddMapping("Left", new[] { Keys.Left, Keys.A }, new[] { Buttons.DPadLeft, Buttons.LeftThumbstickLeft });
             input.AddMapping("Right", new[] { Keys.Right, Keys.D }, new[] { Buttons.DPadRight, Buttons.LeftThumbstickRight });
-            input.AddMapping("Up", new[] { Keys.Up, Keys.W }, new[] { Buttons.DPadUp, Buttons.LeftThumbstickUp });
-            input.AddMapping("Down", new[] { Keys.Down, Keys.S }, new[] { Buttons.DPadDown, Buttons.LeftThumbstickDown });
             input.AddMapping("Interact", new[] { Keys.E, Keys.Space }, new[] { Buttons.A });
             input.AddMapping("Item", new[] { Keys.Q, Keys.LeftShift }, new[] { Buttons.X });
             input.AddMapping("Continue", new[] { Keys.Enter, Keys.Space, Keys.E }, new[] { Buttons.A });

@@ -100,12 +100,14 @@ namespace AdventureLib
         }
 
         /// <summary>
-        /// Leaves the menu and lets the game run again, also when a popup had paused it.
+        /// Leaves the menu and lets the game run again, also when a popup had paused it; the input
+        /// that chose it reaches nothing else.
         /// </summary>
         private void Resume()
         {
             PixGame.Instance.PopGameState();
             PixGame.Instance.ResumeGame();
+            PixGame.InputManager.ClearPressed();
         }
 
         /// <summary>

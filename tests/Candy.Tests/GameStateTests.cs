@@ -10,6 +10,14 @@ namespace Candy.Tests
         private class TestState : AdventureGameState
         {
             public Dock Base => baseDock;
+
+            public bool SawInput;
+
+            public override void Update(float secondsElapsed)
+            {
+                SawInput |= PixGame.InputManager.WasClicked("Interrupt") || PixGame.InputManager.WasClicked("Continue");
+                base.Update(secondsElapsed);
+            }
         }
 
         /// <summary>
@@ -78,9 +86,12 @@ namespace Candy.Tests
             game.Update(0.5f);
             Assert.Equal(0, state.Scene.CameraX);
 
+            // The state runs after the UI in the frame Enter chose Resume, and does not see it.
             Click(Keys.Enter);
             Assert.Equal(uiCount, root.Count);
             Assert.True(state.Base.Visible);
+            state.Update(0);
+            Assert.False(state.SawInput);
             game.Update(0.5f);
             Assert.Equal(5, state.Scene.CameraX);
             game.PopAllGameStates();
