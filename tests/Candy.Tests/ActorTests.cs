@@ -81,6 +81,31 @@ namespace Candy.Tests
         }
 
         /// <summary>
+        /// The game's brother, standing in a room x from its left edge.
+        /// </summary>
+        private static Brother BrotherIn(Room room, float x)
+        {
+            Brother brother = Brother.Instance;
+            brother.Room = room;
+            brother.X = room.StartX + x;
+            brother.Y = room.FloorMid - brother.Height;
+            return brother;
+        }
+
+        /// <summary>
+        /// Stands the player on the room's floor at the left edge of the scene's object of a type.
+        /// </summary>
+        private static T StandAt<T>(InGame game, Room room) where T : RoomObject
+        {
+            T found = null;
+            foreach (Pix2DLocatableObject obj in game.Scene.Objects)
+                found = obj as T ?? found;
+            game.Player.X = found.X;
+            game.Player.Y = room.FloorMid - game.Player.Height;
+            return found;
+        }
+
+        /// <summary>
         /// Holds the keys down for one frame of the scene, then lets them go.
         /// </summary>
         private static void Press(InGame game, params Keys[] keys)
@@ -227,10 +252,7 @@ namespace Candy.Tests
         {
             InGameRoom("Hallway", (game, hallway) =>
             {
-                Brother brother = Brother.Instance;
-                brother.Room = hallway;
-                brother.X = hallway.StartX + PixGame.PixelScale * 100;
-                brother.Y = hallway.FloorMid - brother.Height;
+                Brother brother = BrotherIn(hallway, PixGame.PixelScale * 100);
                 brother.CanOpenDoors = true;
                 Room brotherRoom = game.GetRoom("BedroomBrother");
                 Door door = hallway.Doors.Find(d => d.GetOtherRoom(hallway) == brotherRoom);
@@ -294,10 +316,7 @@ namespace Candy.Tests
         {
             InGameRoom("Hallway", (game, hallway) =>
             {
-                Brother brother = Brother.Instance;
-                brother.Room = hallway;
-                brother.X = hallway.StartX + PixGame.PixelScale * 60;
-                brother.Y = hallway.FloorMid - brother.Height;
+                Brother brother = BrotherIn(hallway, PixGame.PixelScale * 60);
                 WanderBehavior wander = (WanderBehavior)brother.GetBehavior("Wander");
                 wander.DoTimer = false;
                 wander.MessWithStuff = false;
@@ -361,13 +380,9 @@ namespace Candy.Tests
         {
             InGameRoom("Hallway", (game, hallway) =>
             {
-                LinenCloset closet = null;
-                foreach (Pix2DLocatableObject obj in game.Scene.Objects)
-                    closet = obj as LinenCloset ?? closet;
+                LinenCloset closet = StandAt<LinenCloset>(game, hallway);
                 InventoryItem sheet = closet.Item;
                 Player player = game.Player;
-                player.X = closet.X;
-                player.Y = hallway.FloorMid - player.Height;
 
                 // Interact opens the closet. Of equal priorities the one added last, the cat on
                 // the closet, takes Interact, while Item reaches the sheet past both.
@@ -389,12 +404,8 @@ namespace Candy.Tests
         {
             InGameRoom("Garage", (game, garage) =>
             {
-                Fridge fridge = null;
-                foreach (Pix2DLocatableObject obj in game.Scene.Objects)
-                    fridge = obj as Fridge ?? fridge;
+                Fridge fridge = StandAt<Fridge>(game, garage);
                 Player player = game.Player;
-                player.X = fridge.X;
-                player.Y = garage.FloorMid - player.Height;
                 SerratedKnife knife = new SerratedKnife();
                 player.Item = knife;
 
