@@ -110,9 +110,18 @@ namespace Candy.Tests
         /// </summary>
         private static void Press(InGame game, params Keys[] keys)
         {
+            Hold(game, 1, keys);
+        }
+
+        /// <summary>
+        /// Holds the keys down for a number of frames of the scene, then lets them go.
+        /// </summary>
+        private static void Hold(InGame game, int frames, params Keys[] keys)
+        {
             PixInputManager input = PixGame.InputManager;
             input.Update(new KeyboardState(keys), new MouseState(), GamePadState.Default);
-            game.Scene.Update(1 / 30f);
+            for (int i = 0; i < frames; i++)
+                game.Scene.Update(1 / 30f);
             input.Update(new KeyboardState(), new MouseState(), GamePadState.Default);
         }
 
@@ -291,22 +300,14 @@ namespace Candy.Tests
                 game.SetRoom(garage);
 
                 // Shut, the garage door keeps the player in; opened by its switch, it lets him out.
-                PixInputManager input = PixGame.InputManager;
-                void Walk(Keys key)
-                {
-                    input.Update(new KeyboardState(key), new MouseState(), GamePadState.Default);
-                    for (int i = 0; i < 120; i++)
-                        game.Scene.Update(1 / 30f);
-                    input.Update(new KeyboardState(), new MouseState(), GamePadState.Default);
-                }
-                Walk(Keys.Left);
+                Hold(game, 120, Keys.Left);
                 Assert.Same(garage, player.Room);
                 foreach (Pix2DLocatableObject obj in game.Scene.Objects)
                     (obj as WallSwitch)?.Interact(player);
-                Walk(Keys.None);
-                Walk(Keys.Left);
+                Hold(game, 120);
+                Hold(game, 120, Keys.Left);
                 Assert.Same(game.GetRoom("Backyard"), player.Room);
-                Walk(Keys.Right);
+                Hold(game, 120, Keys.Right);
                 Assert.Same(garage, player.Room);
             });
         }
@@ -323,7 +324,8 @@ namespace Candy.Tests
                 brother.CanOpenDoors = false;
                 wander.StartWander();
                 SerratedKnife knife = new SerratedKnife();
-                knife.Drop(hallway.StartX + PixGame.PixelScale * 20, hallway.FloorMid - knife.Height, hallway);
+                void PutKnifeDown() => knife.Drop(hallway.StartX + PixGame.PixelScale * 20, hallway.FloorMid - knife.Height, hallway);
+                PutKnifeDown();
 
                 // Whenever he sets off, the player takes the knife, and puts it back once he stands.
                 for (int frame = 0; frame < 2400; frame++)
@@ -335,7 +337,7 @@ namespace Candy.Tests
                     else if (game.Player.Item == knife && brother.DX == 0)
                     {
                         game.Player.Item = null;
-                        knife.Drop(hallway.StartX + PixGame.PixelScale * 20, hallway.FloorMid - knife.Height, hallway);
+                        PutKnifeDown();
                     }
                 }
             });
