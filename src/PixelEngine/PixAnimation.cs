@@ -359,7 +359,7 @@ namespace PixelEngine
 		/// <returns></returns>
 		public Rectangle GetFrameRectangle(string sequenceName, int frame)
 		{
-			int totalX = GetSequence(sequenceName).Frames[frame] * spriteWidth;
+			int totalX = Math.Abs(GetSequence(sequenceName).Frames[frame] * spriteWidth);
 			return new Rectangle(totalX % spriteSheetImage.Width, (totalX / spriteSheetImage.Width) * spriteHeight, spriteWidth, spriteHeight);
 		}
 

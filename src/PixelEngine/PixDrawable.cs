@@ -50,7 +50,7 @@ namespace PixelEngine
             set
             {
                 // The old size is captured before the swap to decide whether the source rectangle
-                // survives. At scale 1, a same-size image keeps a sprite-sheet sub-rectangle.
+                // survives. A same-size image keeps a sprite-sheet sub-rectangle.
                 float lastWidth = 0;
                 float lastHeight = 0;
                 if (image != null)
@@ -73,7 +73,7 @@ namespace PixelEngine
                     height = image.Height * scale;
                     // If the image changes which results in a size that is different than the one before, update the src rectangle to match
                     // This also takes into account the initialization scenario
-                    if (lastWidth != width || lastHeight != height)
+                    if (lastWidth != image.Width || lastHeight != image.Height)
                     {
                         srcRectangle = new Rectangle(0, 0, image.Width, image.Height);
                     }

@@ -102,12 +102,13 @@ namespace PixelEngine
 
 		public static bool CircleIntersectsPixels(float circleX, float circleY, float radius, Rectangle rectangle, PixMask mask)
 		{
-			// The scan covers the circle's bounding square clipped to the rectangle, and the int
-			// casts truncate. For example, circleX 10.7 with radius 3 scans x from 7 to 12.
+			// The scan covers the circle's bounding square clipped to the rectangle, with the start
+			// truncated and the end rounded up. For example, circleX 10.7 with radius 3 scans x
+			// from 7 to 13.
 			int top = Math.Max((int)(circleY - radius), rectangle.Top);
-			int bottom = Math.Min((int)(circleY + radius), rectangle.Bottom);
+			int bottom = Math.Min((int)Math.Ceiling(circleY + radius), rectangle.Bottom);
 			int left = Math.Max((int)(circleX - radius), rectangle.Left);
-			int right = Math.Min((int)(circleX + radius), rectangle.Right);
+			int right = Math.Min((int)Math.Ceiling(circleX + radius), rectangle.Right);
 			for (int y = top; y < bottom; y++)
 			{
 				for (int x = left; x < right; x++)
@@ -158,8 +159,8 @@ namespace PixelEngine
 			{
 				for (int x = left; x < right; x++)
 				{
-					bool pixelA = maskA.GetMask(x - rectangleA.Left, y - rectangleA.Top);
-					bool pixelB = maskB.GetMask(x - rectangleB.Left, y - rectangleB.Top);
+					bool pixelA = maskA == null || maskA.GetMask(x - rectangleA.Left, y - rectangleA.Top);
+					bool pixelB = maskB == null || maskB.GetMask(x - rectangleB.Left, y - rectangleB.Top);
 					if (pixelA && pixelB)
 					{
 						centerX += x + 0.5f;
@@ -205,9 +206,9 @@ namespace PixelEngine
 			int numPixels = 0;
 
 			int top = Math.Max((int)(circleY - radius), rectangle.Top);
-			int bottom = Math.Min((int)(circleY + radius), rectangle.Bottom);
+			int bottom = Math.Min((int)Math.Ceiling(circleY + radius), rectangle.Bottom);
 			int left = Math.Max((int)(circleX - radius), rectangle.Left);
-			int right = Math.Min((int)(circleX + radius), rectangle.Right);
+			int right = Math.Min((int)Math.Ceiling(circleX + radius), rectangle.Right);
 			for (int y = top; y < bottom; y++)
 			{
 				for (int x = left; x < right; x++)

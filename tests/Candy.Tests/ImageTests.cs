@@ -66,6 +66,9 @@ namespace Candy.Tests
             Assert.True(PixelCollision.CheckCollision(sprite, box));
             box.Y = 0;
             Assert.False(PixelCollision.CheckCollision(box, sprite));
+            box.Y = 2;
+            PixelCollision.GetIntersectionCenter(sprite, box, out float centerX, out float centerY);
+            Assert.Equal(new Vector2(0.5f, 3.5f), new Vector2(centerX, centerY));
         }
 
         [Fact]
@@ -101,6 +104,15 @@ namespace Candy.Tests
                 animation.Update(0.1f);
             Assert.Equal(1, animation.CurrentFrame);
             Assert.Equal(8, animation.SpriteSubRectangle.X);
+
+            // A negative frame is the mirrored form of the same sheet cell.
+            animation.AddSequence("Back", new[] { -2 });
+            Assert.Equal(new Rectangle(8, 0, 4, 4), animation.GetFrameRectangle("Back", 0));
+
+            // An image of the same size keeps the frame cut from it, at any scale.
+            PixEntity sheet = new PixEntity() { Image = Image(16, 4), Scale = 2, SrcRectangle = new Rectangle(4, 0, 4, 4) };
+            sheet.Image = Image(16, 4);
+            Assert.Equal(new Rectangle(4, 0, 4, 4), sheet.SrcRectangle);
         }
 
         [Fact]
