@@ -39,7 +39,7 @@ namespace Candy
                 }
                 else
                 {
-                    entity.X = MidX - entity.Width;
+                    entity.X = X - entity.Width;
                 }
                 // Rechecks which room holds the user after the move.
                 entity.Room = AdventureGameState.Instance.GetContainingRoom(entity);
