@@ -20,9 +20,9 @@ namespace Candy
       // Starts one pixel unit left of the room so no gap shows at the edge.
       AddObject(fenceFront, -PixGame.PixelScale, FloorFront);
 
-			var blockedSatirically = new TiledObject("FrontFence", 11, false, false);
-      blockedSatirically.Depth = 0.91f;
-      AddObject(blockedSatirically, PixGame.PixelScale * 5, FloorBack);
+			var fence = new TiledObject("FrontFence", 11, false, false);
+      fence.Depth = 0.91f;
+      AddObject(fence, PixGame.PixelScale * 5, FloorBack);
 
       var bush = new SimpleObject("FallBush");
       bush.X = EndX - PixGame.PixelScale * 45;

@@ -24,14 +24,14 @@ namespace Candy
       : base("HouseBack", -2, 0, "Backyard")
     {
       AddLeftExit();
-      SimpleObject obj = new SimpleObject("FallBush");
-      obj.X = StartX + (PixGame.PixelScale * 40);
-      obj.Y = FloorBack - obj.Height;
-      AddObject(obj);
-      obj = new SimpleObject("FallBush");
-      obj.X = StartX + (PixGame.PixelScale * 90);
-      obj.Y = FloorBack - obj.Height;
-      AddObject(obj);
+      SimpleObject bush = new SimpleObject("FallBush");
+      bush.X = StartX + (PixGame.PixelScale * 40);
+      bush.Y = FloorBack - bush.Height;
+      AddObject(bush);
+      bush = new SimpleObject("FallBush");
+      bush.X = StartX + (PixGame.PixelScale * 90);
+      bush.Y = FloorBack - bush.Height;
+      AddObject(bush);
 
       StorageBinStuck bin = new StorageBinStuck();
       AddObject(bin, PixGame.PixelScale * 53, FloorMid);

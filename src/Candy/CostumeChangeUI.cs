@@ -180,16 +180,16 @@ namespace Candy
                 {
                     // The current actor is copied into a local so each closure keeps its own
                     // speaker and does not see later values of currentActor.
-                    var tmp = currentActor;
+                    var speaker = currentActor;
                     string text = costume.Conversation[i];
                     steps.Add(new SequenceStep()
                     {
                         StartAction = () =>
                         {
-                            tmp.SayText(text);
-                            tmp.SwitchPose();
+                            speaker.SayText(text);
+                            speaker.SwitchPose();
                         },
-                        FinishCheck = (s) => { return !tmp.Speaking; }
+                        FinishCheck = (s) => { return !speaker.Speaking; }
                     });
                     currentActor = currentActor == firstActor ? secondActor : firstActor;
                     

@@ -26,10 +26,10 @@ namespace Candy
       table.Y = FloorMid - table.Height;
       AddObject(table);
 
-      var ladle = new CandyBowl();
+      var bowl = new CandyBowl();
       // 0.001 below the table's depth so the bowl sorts as resting on the tabletop.
-      ladle.Depth = table.Depth - .001f;
-      AddObject(ladle, PixGame.PixelScale * 37, table.Y + PixGame.PixelScale);
+      bowl.Depth = table.Depth - .001f;
+      AddObject(bowl, PixGame.PixelScale * 37, table.Y + PixGame.PixelScale);
 
       SimpleObject chair1 = new SimpleObject("ChairLeft");
       // All chairs are 0.01 above the table's depth, so they sort against it the same way.

@@ -41,17 +41,17 @@ namespace Candy
       GarageDoor.Y = FloorFront - GarageDoor.Height;
       AddObject(GarageDoor);
 
-      WallSwitch swith = new WallSwitch();
-      swith.ActionString = "Use Door Control";
+      WallSwitch wallSwitch = new WallSwitch();
+      wallSwitch.ActionString = "Use Door Control";
       // The switch's only job is to toggle the garage door, with a click sound.
-      swith.SwitchAction = delegate()
+      wallSwitch.SwitchAction = delegate()
       {
         PixGame.Instance.PlaySound("Click");
         GarageDoor.Toggle();
       };
-      swith.X = StartX + (PixGame.PixelScale * 55);
-      swith.Y = FloorBack - (PixGame.PixelScale * 10);
-      AddObject(swith);
+      wallSwitch.X = StartX + (PixGame.PixelScale * 55);
+      wallSwitch.Y = FloorBack - (PixGame.PixelScale * 10);
+      AddObject(wallSwitch);
 
       Shelves shelves = new Shelves();
       shelves.X = StartX + (PixGame.PixelScale * 62);

@@ -59,30 +59,30 @@ namespace Candy
 
         public override bool Interact(RoomObject entity)
         {
-            MovingActor a = entity as MovingActor;
+            MovingActor actor = entity as MovingActor;
             // An actor above Y + TopOffset is at the top and is moved down; otherwise it is moved
             // up.
-            if (a.Y < Y + TopOffset)
+            if (actor.Y < Y + TopOffset)
             {
                 // Leaving the top clears any movement limits set on arrival there.
-                a.Y = Y - a.Height + BottomOffset;
-                a.ClearForceStart();
+                actor.Y = Y - actor.Height + BottomOffset;
+                actor.ClearForceStart();
             }
             else
             {
-                a.Y = Y - a.Height + TopOffset;
-                a.ForceStartMoveX = TopStartMoveX;
-                a.ForceEndMoveX = TopEndMoveX;
+                actor.Y = Y - actor.Height + TopOffset;
+                actor.ForceStartMoveX = TopStartMoveX;
+                actor.ForceEndMoveX = TopEndMoveX;
             }
             // The room is looked up again after the Y change, since the actor now stands in the
             // other room.
-            a.Room = InGame.Instance.GetContainingRoom(a);
+            actor.Room = InGame.Instance.GetContainingRoom(actor);
 
             // Clamps the actor inside the horizontal range allowed in the new room.
-            if (a.X < a.StartMoveX)
-                a.X = a.StartMoveX;
-            if (a.BoundingBox.Right > a.EndMoveX)
-                a.X = a.EndMoveX - a.Width;
+            if (actor.X < actor.StartMoveX)
+                actor.X = actor.StartMoveX;
+            if (actor.BoundingBox.Right > actor.EndMoveX)
+                actor.X = actor.EndMoveX - actor.Width;
 
             PlaySound("Ladder");
             return true;

@@ -63,9 +63,9 @@ namespace Candy
 
             AddObject(new SimpleObject("DoorGreenTrim"), PixGame.PixelScale * 89, FloorBack);
 
-            var door = new CandyDoorbell("Neighbor1", "WallSwitch");
-            door.CandySequence = new ScriptedSequence();
-            door.CandySequence.Steps = new SequenceStep[] {
+            var doorbell = new CandyDoorbell("Neighbor1", "WallSwitch");
+            doorbell.CandySequence = new ScriptedSequence();
+            doorbell.CandySequence.Steps = new SequenceStep[] {
             new SequenceStep {
                 StartAction = () =>
                 {
@@ -103,15 +103,15 @@ namespace Candy
                     InGame.Instance.Player.EndCandyPose();
                 }}};
 
-            AddObject(door, PixGame.PixelScale * 84, FloorBack - PixGame.PixelScale * 7);
+            AddObject(doorbell, PixGame.PixelScale * 84, FloorBack - PixGame.PixelScale * 7);
 
-            MagazineStack fishingMag = new MagazineStack();
-            AddObject(fishingMag, PixGame.PixelScale * 111, FloorMid);
+            MagazineStack magazineStack = new MagazineStack();
+            AddObject(magazineStack, PixGame.PixelScale * 111, FloorMid);
             // The magazine goes back into the stack only until it has been given to Dad; the stack
             // itself is always placed.
             if (!PixSaveState.HasKey("GaveDadMagazine"))
             {
-                AddItemToContainer(new FishingMag(), fishingMag);
+                AddItemToContainer(new FishingMag(), magazineStack);
             }
         }
     }

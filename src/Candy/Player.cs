@@ -17,9 +17,9 @@ namespace Candy
         {
             get
             {
-                int num = 0;
-                PixSaveState.TryGetInt("NumCandy", ref num);
-                return num;
+                int numCandy = 0;
+                PixSaveState.TryGetInt("NumCandy", ref numCandy);
+                return numCandy;
             }
             set
             {
@@ -34,9 +34,9 @@ namespace Candy
         {
             get
             {
-                int num = 0;
-                PixSaveState.TryGetInt("NumCandyInBowl", ref num);
-                return num;
+                int numCandyInBowl = 0;
+                PixSaveState.TryGetInt("NumCandyInBowl", ref numCandyInBowl);
+                return numCandyInBowl;
             }
             set
             {

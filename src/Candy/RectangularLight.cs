@@ -34,11 +34,11 @@ namespace Candy
             destRect.Y = (int)Y;
             // Color is tinted only for this draw and then restored, so tints do not build up
             // across frames.
-            PixColor luckyColor = Color;
+            PixColor savedColor = Color;
             if(IsLit && Room != null)
                 Color *= Room.LightColor;
             graphicsContext.DrawRectangle(ref destRect, Depth, Color);
-            Color = luckyColor;
+            Color = savedColor;
         }
     }
 }
