@@ -8,12 +8,12 @@ namespace Candy
     /// </summary>
     public class SturdyHayBale : InventoryItem
     {
-        private bool playerOnCrate;
+        private bool playerOnBale;
 
         /// <summary>
         /// The action toggles between climbing on and climbing down.
         /// </summary>
-        public override string ActionString => playerOnCrate ? "Climb down" : "Climb on Hay Bale";
+        public override string ActionString => playerOnBale ? "Climb down" : "Climb on Hay Bale";
 
         public SturdyHayBale() : base("HayBale")
         {
@@ -23,7 +23,7 @@ namespace Candy
 
         public override bool CanPickup()
         {
-            return !playerOnCrate;
+            return !playerOnBale;
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace Candy
         /// </summary>
         public override InventoryItem Pickup(PixEntity entity, bool playSound)
         {
-            if (playerOnCrate && entity is Player)
+            if (playerOnBale && entity is Player)
             {
                 InGame.Instance.Player.SayText("Not while I'm standing on it!");
                 return null;
@@ -50,13 +50,13 @@ namespace Candy
                     Y = FloorLevel - Height;
                     DX = DY = 0f;
                 }
-                if (playerOnCrate)
+                if (playerOnBale)
                 {
                     // Climbing down puts the player back on the floor and lifts the movement
                     // limits.
                     InGame.Instance.Player.Y = Room.FloorMid - InGame.Instance.Player.Height;
                     InGame.Instance.Player.ClearForceStart();
-                    playerOnCrate = false;
+                    playerOnBale = false;
                 }
                 else
                 {
@@ -65,7 +65,7 @@ namespace Candy
                     InGame.Instance.Player.Y = BoundingBox.Top - InGame.Instance.Player.Height + PixGame.PixelScale;
                     InGame.Instance.Player.ForceStartMoveX = BoundingBox.Left - PixGame.PixelScale * 3;
                     InGame.Instance.Player.ForceEndMoveX = BoundingBox.Right + PixGame.PixelScale * 3;
-                    playerOnCrate = true;
+                    playerOnBale = true;
                 }
                 PlaySound("DefaultItem");
                 return true;
