@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 
 namespace PixelEngine
 {
@@ -139,7 +140,7 @@ namespace PixelEngine
         /// </summary>
         public void DrawImage(PixImage image, float x, float y, float depth, ref Rectangle source, PixColor color)
         {
-            GraphicsContext.DrawImage(image, (int)x, (int)y, depth, ref source, color, 1, 0);
+            GraphicsContext.DrawImage(image, (int)x, (int)y, depth, ref source, color, 1, SpriteEffects.None);
         }
 
         /// <summary>
@@ -148,7 +149,7 @@ namespace PixelEngine
         public void DrawImage(PixImage image, float x, float y, float depth, PixColor color, float scale)
         {
             Rectangle source = new Rectangle(0, 0, image.Width, image.Height);
-            GraphicsContext.DrawImage(image, (int)x, (int)y, depth, ref source, color, scale, 0);
+            GraphicsContext.DrawImage(image, (int)x, (int)y, depth, ref source, color, scale, SpriteEffects.None);
         }
 
         /// <summary>
