@@ -476,8 +476,6 @@ namespace PixelEngine
 				mirrored = !mirrored;
 			}
 
-			frame = Math.Abs(frame);
-
 			// pixelPos is in sprite pixels and is scaled by PixGame.PixelScale. When mirrored, X
 			// is measured back from the right edge of the box.
 			return new Vector2(

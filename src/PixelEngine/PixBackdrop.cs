@@ -82,8 +82,8 @@ namespace PixelEngine
 			{
 				// YOffset is added before scaling, so it is scaled too. With parallax 0.5, CameraX
 				// 200 gives source X 100, and YOffset 20 shifts by 10.
-				SrcRectangle = new Rectangle((int)(((PixPixelScene)Scene).CameraX * parallax),
-											(int)((((PixPixelScene)Scene).CameraY + YOffset) * parallax),
+				SrcRectangle = new Rectangle((int)(Scene.CameraX * parallax),
+											(int)((Scene.CameraY + YOffset) * parallax),
 											SrcRectangle.Width, SrcRectangle.Height);
 			}
 		}

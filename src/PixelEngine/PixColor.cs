@@ -326,13 +326,13 @@ namespace PixelEngine
 			var delta = max - min;
 
 			// value is our max color
-			v = ( float ) max;
+			v = max;
 
 			// saturation is percent of max
 			if (delta == 0)
 				s = 0;
 			else
-				s = ( float ) (delta / max);
+				s = delta / max;
 
 			// hue is the fraction of the color wheel, 0-1
 			if (delta == 0)
@@ -346,11 +346,11 @@ namespace PixelEngine
 				float deltaB = (((max - b) / 6.0f) + (delta / 2.0f)) / delta;
 
 				if (r == max)
-					h = ( float ) (deltaB - deltaG);
+					h = deltaB - deltaG;
 				else if (g == max)
-					h = ( float ) ((1.0f / 3) + deltaR - deltaB);
+					h = (1.0f / 3) + deltaR - deltaB;
 				else
-					h = ( float ) ((2.0f / 3) + deltaG - deltaR);
+					h = (2.0f / 3) + deltaG - deltaR;
 
 				// Brings the hue back into 0 to 1 after the sector offsets.
 				if (h < 0)
@@ -368,7 +368,7 @@ namespace PixelEngine
 		{
 			// From http://http.developer.nvidia.com/GPUGems3/gpugems3_ch24.html
 			if (value <= 0.04045)
-				return (value = value / 12.92f);
+				return value / 12.92f;
 			// The sRGB decode curve. It is linear below 0.04045 and a 2.4 power above.
 			return (float)Math.Pow((value + 0.055f) / 1.055f, 2.4f);
 		}

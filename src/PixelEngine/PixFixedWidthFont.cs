@@ -47,14 +47,14 @@ namespace PixelEngine
             glyphs[' '] = new PixFontGlyph() { Character = ' ', X = width - 8, Y = height - 8, Width = 8, Height = 8 };
 
             //Assign the other panels using ASCII character numbers for them.
-            glyphs[(ushort)'.'] = new PixFontGlyph() { Character = (ushort)'.', X = 10*8, Y = 8, Width = 8, Height = 8 };
-            glyphs[(ushort)','] = new PixFontGlyph() { Character = (ushort)',', X = 11*8, Y = 8, Width = 8, Height = 8 };
-            glyphs[(ushort)';'] = new PixFontGlyph() { Character = (ushort)';', X = 12*8, Y = 8, Width = 8, Height = 8 };
-            glyphs[(ushort)':'] = new PixFontGlyph() { Character = (ushort)':', X = 13*8, Y = 8, Width = 8, Height = 8 };
-            glyphs[(ushort)'!'] = new PixFontGlyph() { Character = (ushort)'!', X = 14 * 8, Y = 8, Width = 8, Height = 8 };
-            glyphs[(ushort)'?'] = new PixFontGlyph() { Character = (ushort)'?', X = 15 * 8, Y = 8, Width = 8, Height = 8 };
-            glyphs[(ushort)'-'] = new PixFontGlyph() { Character = (ushort)'-', X = 17 * 8, Y = 8, Width = 8, Height = 8 };
-            glyphs[(ushort)'%'] = new PixFontGlyph() { Character = (ushort)'%', X = 19 * 8, Y = 8, Width = 8, Height = 8 };
+            glyphs['.'] = new PixFontGlyph() { Character = '.', X = 10*8, Y = 8, Width = 8, Height = 8 };
+            glyphs[','] = new PixFontGlyph() { Character = ',', X = 11*8, Y = 8, Width = 8, Height = 8 };
+            glyphs[';'] = new PixFontGlyph() { Character = ';', X = 12*8, Y = 8, Width = 8, Height = 8 };
+            glyphs[':'] = new PixFontGlyph() { Character = ':', X = 13*8, Y = 8, Width = 8, Height = 8 };
+            glyphs['!'] = new PixFontGlyph() { Character = '!', X = 14 * 8, Y = 8, Width = 8, Height = 8 };
+            glyphs['?'] = new PixFontGlyph() { Character = '?', X = 15 * 8, Y = 8, Width = 8, Height = 8 };
+            glyphs['-'] = new PixFontGlyph() { Character = '-', X = 17 * 8, Y = 8, Width = 8, Height = 8 };
+            glyphs['%'] = new PixFontGlyph() { Character = '%', X = 19 * 8, Y = 8, Width = 8, Height = 8 };
         }
     }
 }
