@@ -15,7 +15,7 @@ namespace Candy
 		public ClothesDryer()
 		{
 			Animation = new PixAnimation(PixGame.Instance.GetImage("ClothesDryer"));
-			Animation.AddSequence("Closed", new int[1]);
+			Animation.AddSequence("Closed", new int[] { 0 });
 			Animation.AddSequence("Open", new int[] { 1 });
 			ItemXOffset = PixGame.PixelScale * 3;
 			ItemYOffset = PixGame.PixelScale * 12;

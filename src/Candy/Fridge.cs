@@ -12,8 +12,7 @@ namespace Candy
 		public Fridge()
 		{
 			Animation = new PixAnimation(PixGame.Instance.GetImage("Fridge"));
-			// A one-element int array defaults to { 0 }, so "Closed" shows frame 0.
-			Animation.AddSequence("Closed", new int[1]);
+			Animation.AddSequence("Closed", new int[] { 0 });
 			Animation.AddSequence("Open", new int[] { 1 });
 			// Item offsets and size limits are in pixel-scale units, so they scale with
 			// PixGame.PixelScale.

@@ -25,8 +25,8 @@ namespace Candy
         {
             Name = "House Candy";
             Animation = new PixAnimation("HouseCandy");
-            // new int[1] is frame 0, the full image; frame 1 is the empty one.
-            Animation.AddSequence("Full", new int[1], 0);
+            // Frame 0 is the full image; frame 1 is the empty one.
+            Animation.AddSequence("Full", new int[] { 0 }, 0);
             Animation.AddSequence("Empty", new int[] { 1 }, 0);
         }
 

@@ -13,7 +13,7 @@ namespace Candy
 		public Oven()
 		{
 			Animation = new PixAnimation(PixGame.Instance.GetImage("Stove"));
-			Animation.AddSequence("Closed", new int[1]);
+			Animation.AddSequence("Closed", new int[] { 0 });
 			Animation.AddSequence("Open", new int[] { 1 });
 			Animation.AddSequence("Cooking", new int[] { 2 });
 			ItemXOffset = PixGame.PixelScale * 3;

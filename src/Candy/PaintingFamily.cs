@@ -12,7 +12,7 @@ namespace Candy
         public PaintingFamily()
         {
             Animation = new PixAnimation("PaintingFamily");
-            Animation.AddSequence("Normal", new int[1] { 0 }, 0f, false);
+            Animation.AddSequence("Normal", new int[] { 0 }, 0f, false);
             // The wink runs six frames at 8 per second, then stops.
             Animation.AddSequence("Wink", new int[] { 1, 0, 0, 1, 1, 0 }, 8f, false);
         }

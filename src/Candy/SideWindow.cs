@@ -22,8 +22,8 @@ namespace Candy
         public SideWindow()
         {
             Animation = new PixAnimation(PixGame.Instance.GetImage("SideWindow"));
-            Animation.AddSequence("Closed", new int[1] { 0 }, 0f, false);
-            Animation.AddSequence("Open", new int[1] { 1 }, 0f, false);
+            Animation.AddSequence("Closed", new int[] { 0 }, 0f, false);
+            Animation.AddSequence("Open", new int[] { 1 }, 0f, false);
             Open = false;
         }
 

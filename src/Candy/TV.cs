@@ -175,7 +175,7 @@ namespace Candy
             tvSoundInstance = PixGame.Instance.StartSound(TVSound.SoundName, true);
             // The clip starts silent. Update sets the real volume on the next frame from the TV's
             // Volume.
-            tvSoundInstance.SetVolume(0);;
+            tvSoundInstance.SetVolume(0);
             // Play time is Length times the base count plus a random extra. For example, TVTension
             // gives 5.4 × (2 + 0 or 1) = 10.8 or 16.2 seconds. Next's upper bound is exclusive,
             // and with Random 0 the extra is always 0.

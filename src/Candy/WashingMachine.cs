@@ -15,7 +15,7 @@ namespace Candy
 		public WashingMachine()
 		{
 			Animation = new PixAnimation(PixGame.Instance.GetImage("WashingMachine"));
-			Animation.AddSequence("Closed", new int[1]);
+			Animation.AddSequence("Closed", new int[] { 0 });
 			// Alternates frames 0 and 1 every 1.2 seconds and loops.
 			Animation.AddSequence("Washing", new int[] { 0, 1 }, 1.2f, true);
 			Animation.AddSequence("Open", new int[] { 2 });
