@@ -20,8 +20,8 @@ namespace Candy
             InWardrobeImage = unHungImage;
             hangAnimation = new PixAnimation(hangingImageName);
             // Frame 0 is down and frame 1 is up; both are static frames.
-            hangAnimation.AddSequence("Down", new int[1] { 0 }, 0f, false);
-            hangAnimation.AddSequence("Up", new int[1] { 1 }, 0f, false);
+            hangAnimation.AddSequence("Down", new int[] { 0 }, 0f, false);
+            hangAnimation.AddSequence("Up", new int[] { 1 }, 0f, false);
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace Candy
             if (hanging)
             {
                 DY = 0f;
-                MidY = MidY = band.Y + band.EquilibriumLength + PixGame.PixelScale * 4;
+                MidY = band.Y + band.EquilibriumLength + PixGame.PixelScale * 4;
             }
             return true;
         }

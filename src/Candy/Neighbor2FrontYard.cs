@@ -100,14 +100,12 @@ namespace Candy
         public void AddCrows()
         {
             // Only Crow1 is aggressive, and only Crow1 grabs the lure in AttractCrows.
-            Crow c = new Crow() { IsAgressive = true, Depth = 0.351f };
-            RoomObject crowObj = c;
-            Crow1 = c;
-            AddObject(crowObj, PixGame.PixelScale * 49, FloorMid - PixGame.PixelScale * 12);
-            Crow d = new Crow() { Depth = 0.35f };
-            crowObj = d;
-            Crow2 = d;
-            AddObject(crowObj, PixGame.PixelScale * 59, FloorMid - PixGame.PixelScale * 12);
+            Crow crow1 = new Crow() { IsAgressive = true, Depth = 0.351f };
+            Crow1 = crow1;
+            AddObject(crow1, PixGame.PixelScale * 49, FloorMid - PixGame.PixelScale * 12);
+            Crow crow2 = new Crow() { Depth = 0.35f };
+            Crow2 = crow2;
+            AddObject(crow2, PixGame.PixelScale * 59, FloorMid - PixGame.PixelScale * 12);
 
             // Loose items are moved toward the left edge, starting at StartX + 10 and stepping 5
             // scaled pixels until x reaches 40 scaled pixels; items after that share the last x.

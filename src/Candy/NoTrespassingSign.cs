@@ -68,10 +68,7 @@ namespace Candy
                 InGame.Instance.Player.SayText("I think I'll leave it\nto keep the kids away.");
                 return null;
             }
-            AdventureLib.InventoryItem pickedUp = base.Pickup(entity, playSound);
-            if (pickedUp == null)
-                return null;
-            return pickedUp;
+            return base.Pickup(entity, playSound);
         }
     }
 }
