@@ -14,7 +14,7 @@ namespace Candy
     {
       AddLeftExit();
       // Same 55-unit stop as the back room above.
-      EndMoveX = StartX + PixelEngine.PixGame.PixelScale * 55;
+      EndMoveX = StartX + PixGame.PixelScale * 55;
 
       EndTable endTable = new EndTable();
       AddObject(endTable, PixGame.PixelScale * 35, FloorMid);

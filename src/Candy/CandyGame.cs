@@ -74,7 +74,7 @@ namespace Candy
 
             AddGameState("BrarafenLogo", new BrarafenLogoState("InGame", PixGame.PixelScale));
             AddGameState("InGame", new InGame());
-            AdventureLib.PauseMenuState pauseState = new AdventureLib.PauseMenuState(null, true, true);
+            PauseMenuState pauseState = new PauseMenuState(null, true, true);
             pauseState.HowToPlayIntroText =
                 "It is Halloween. Time to make some costumes\nand get some candy!";
             AddGameState("PauseMenu", pauseState);

@@ -399,11 +399,11 @@ namespace Candy
             }
         }
 
-        public void TextWasSaid(AdventureLib.Speaker speaker, string text)
+        public void TextWasSaid(Speaker speaker, string text)
         {
             // Lines from the player, lines from other rooms and empty lines never end a recording.
             // A new recording replaces the old one.
-            if(!string.IsNullOrEmpty(text) && recording && !(speaker is AdventureLib.AdventurePlayer) && speaker.Room == InGame.Instance.Player.Room)
+            if(!string.IsNullOrEmpty(text) && recording && !(speaker is AdventurePlayer) && speaker.Room == InGame.Instance.Player.Room)
             {
                 PixGame.Instance.PlaySound("ButtonClick");
                 StopRecording();

@@ -286,20 +286,20 @@ namespace Candy
                     {
                         // The player is only taken out of the scene. The same instance is still
                         // read below for the X position of the girl and the bowl.
-                        Scene.RemoveObject(Candy.InGame.Instance.Player);
-                        Scene.RemoveObject(Candy.Brother.Instance);
-                        Scene.RemoveObject(Candy.Snowball.Instance);
+                        Scene.RemoveObject(InGame.Instance.Player);
+                        Scene.RemoveObject(Brother.Instance);
+                        Scene.RemoveObject(Snowball.Instance);
                         if(menuButton != null)
                             menuButton.Visible = false;
                         // The eating girl stands where the player stood, and the brother stands 9
                         // pixel units to her right, with the bowl in between at 5 units.
                         GirlEatingCandy girl = new GirlEatingCandy();
                         girl.Room = CurrentRoom;
-                        girl.X = Candy.InGame.Instance.Player.X;
+                        girl.X = InGame.Instance.Player.X;
                         girl.Y = CurrentRoom.FloorMid - girl.Height;
                         Scene.AddObject(girl);
                         girl.Animation.PlaySequence("EatCandyRight");
-                        CandyBowl.Instance.X = Candy.InGame.Instance.Player.X + PixGame.PixelScale * 5;
+                        CandyBowl.Instance.X = InGame.Instance.Player.X + PixGame.PixelScale * 5;
                         CandyBowl.Instance.Y = CurrentRoom.FloorMid - CandyBowl.Instance.Height;
                         BrotherEatingCandy brother = new BrotherEatingCandy();
                         brother.Room = CurrentRoom;

@@ -7,7 +7,7 @@ namespace Candy
     /// <summary>
     /// Window seen from inside, with sky drawn behind it.
     /// </summary>
-    public class InsideWindow : AdventureLib.Window
+    public class InsideWindow : Window
     {
         private PixImage backgroundImage;
         public InsideWindow()

@@ -7,7 +7,7 @@ namespace Candy
     /// <summary>
     /// Window seen from outside, with a lit interior drawn behind it.
     /// </summary>
-    public class OutsideWindow : AdventureLib.Window
+    public class OutsideWindow : Window
     {
         private PixImage backgroundImage;
         public OutsideWindow()

@@ -67,9 +67,9 @@ namespace Candy
         /// <summary>
         /// Only the player can take it, and once it sits on the end table it stays there.
         /// </summary>
-        public override AdventureLib.InventoryItem Pickup(PixEntity entity, bool playSound)
+        public override InventoryItem Pickup(PixEntity entity, bool playSound)
         {
-            if (!(entity is AdventureLib.AdventurePlayer))
+            if (!(entity is AdventurePlayer))
                 return null;
             if (Container is EndTable)
             {
@@ -83,7 +83,7 @@ namespace Candy
         /// Placing it on the end table records the save flag and awards the achievement; the
         /// placement itself is never refused.
         /// </summary>
-        public override bool CanPutInContainer(AdventureLib.ItemContainer container)
+        public override bool CanPutInContainer(ItemContainer container)
         {
             if (container is EndTable)
             {
@@ -95,9 +95,9 @@ namespace Candy
             return true;
         }
 
-        public override bool Interact(AdventureLib.RoomObject entity)
+        public override bool Interact(RoomObject entity)
         {
-            if (entity is AdventureLib.AdventurePlayer)
+            if (entity is AdventurePlayer)
             {
                 // Carving needs the serrated knife in hand; the game pauses while the carving
                 // popup is open.

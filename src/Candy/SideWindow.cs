@@ -27,7 +27,7 @@ namespace Candy
             Open = false;
         }
 
-        public override bool Interact(AdventureLib.RoomObject entity)
+        public override bool Interact(RoomObject entity)
         {
             base.Interact(entity);
             if (Open)
