@@ -7,8 +7,8 @@ using System.Linq;
 namespace Candy
 {
 	/// <summary>
-	/// Each house allows one visit per distinct costume pair, and at most three visits, all kept in
-	/// save state under saveName.
+	/// Each house allows a visit only in costumes neither child has worn there before, and at most
+	/// three visits, all kept in save state under saveName.
 	/// </summary>
 	public class CandyDoorbell : InteractableEntity
 	{
