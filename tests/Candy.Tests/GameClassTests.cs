@@ -138,7 +138,7 @@ namespace Candy.Tests
         [Fact]
         public void EveryCostumeAndCreatedItemIsMadeFromItemsTheWorldHolds()
         {
-            InGame game = StartGame();
+            StartGame();
             List<string> worldItems;
             Dictionary<string, Func<WardrobeItem>> items = WardrobeItems(out worldItems);
             List<string> made = new List<string>();
@@ -183,9 +183,8 @@ namespace Candy.Tests
         [Fact]
         public void ExtraMissingAndHintCombinationsGetTheirMessages()
         {
-            InGame game = StartGame();
-            List<string> worldItems;
-            Dictionary<string, Func<WardrobeItem>> items = WardrobeItems(out worldItems);
+            StartGame();
+            Dictionary<string, Func<WardrobeItem>> items = WardrobeItems(out _);
             Assert.Equal("I'm on the right track, but there\nis something here I don't need.",
                 Combine(items, "Black Hat", "Broom", "Black Coat", "Scissors"));
             Assert.Equal("I'm on the right track, but there\nare some things here I don't need.",
@@ -201,7 +200,7 @@ namespace Candy.Tests
         }
 
         [Fact]
-        public void TheDoorbellAllowsOneVisitPerCostumePairAndTheNeighbourGivesACandy()
+        public void TheDoorbellTakesEachCostumeOnceAndAtMostThreeVisitsAndTheNeighbourGivesACandy()
         {
             InGame game = StartGame();
             Room yard = game.GetRoom("FrontYardNeighbor1");

@@ -115,9 +115,9 @@ namespace Candy.Tests
             Assert.Same(street, state.GetContainingRoom("Street", 5, floor));
             Assert.Null(state.GetContainingRoom("House", -1, floor));
             Assert.Null(state.GetContainingRoom("House", 5, Room.RoomHeight));
-            SimpleObject walker = new SimpleObject("Chair");
-            left.AddObject(walker, width - 1, left.FloorMid);
-            Assert.Same(right, state.GetContainingRoom(walker));
+            SimpleObject chair = new SimpleObject("Chair");
+            left.AddObject(chair, width - 1, left.FloorMid);
+            Assert.Same(right, state.GetContainingRoom(chair));
 
             Door sideDoor = new Door();
             state.AddSideDoor(sideDoor, left, right, 2);

@@ -96,7 +96,7 @@ namespace Candy.Tests
         [Fact]
         public void NinePatchHoldsItsChildInsideTheCorners()
         {
-            GameFixture.Game.GetType();
+            _ = GameFixture.Game;
             UIElement content = new UIElement { Width = 10, Height = 4, HorizontalAlignment = EHorizontalAlignment.Right };
             NinePatch frame = new NinePatch(PixImage.FromColorData(new PixColor[7 * 6], 7, 6)) { Child = content };
 
@@ -201,7 +201,7 @@ namespace Candy.Tests
         [Fact]
         public void FadeCreditsFadeInShowFadeOutAndPauseOnNull()
         {
-            GameFixture.Game.GetType();
+            _ = GameFixture.Game;
             PixScene2D scene = new PixScene2D();
             FadeCredits credits = new FadeCredits { Credits = new[] { "One", null, "Two" }, ShowSeconds = 2, TextColor = PixColor.White };
             scene.AddObject(credits);

@@ -75,7 +75,7 @@ namespace Candy.Tests
         }
 
         [Fact]
-        public void AContainerRefusesWhatDoesNotFitAndShowsItsItemOnlyWhileOpen()
+        public void AContainerRefusesWhatDoesNotFitAndTakesItemsOnlyWhileOpen()
         {
             AdventureGameState world = World();
             Room room = AddRoom(world, "Room", 0);
